@@ -1,0 +1,67 @@
+using System.Collections;
+using NORTEZA;
+using NORTEZA.Helpers;
+using RogueAdventure.UI;
+using UnityEngine;
+
+namespace RogueAdventure.Cards
+{
+    public class PlayerCard_LeatherHelmet : PlayerCard
+    {
+        public GameObject experienceUIEffect;
+        
+        protected override Card.CardType DoGetCardType()
+        {
+            return Card.CardType.LeatherHelmet;
+        }
+        
+        protected override void OnCardActivation()
+        {
+            base.OnCardActivation();
+
+            PlayerHealth.OnPlayerTakeDamage += HandleDamageTaking;
+        }
+
+        protected override void OnDisable()
+        {
+            base.OnDisable();
+
+            PlayerHealth.OnPlayerTakeDamage -= HandleDamageTaking;
+        }
+
+        private void HandleDamageTaking()
+        {
+            if (experienceUIEffect != null)
+            {
+                StartCoroutine(GiveVaccine());
+            }
+        }
+        
+        private IEnumerator GiveVaccine()
+        {
+            Vector2 viewportPoint = Camera.main.WorldToViewportPoint(transform.position);
+            GameObject uiEffect = Instantiate(experienceUIEffect);
+            uiEffect.transform.SetParent(Singleton<UIHUDCanvas>.Instance.rtEffects);
+            uiEffect.transform.localScale = Vector3.one;
+
+            RectTransform uiEffectRect = uiEffect.transform as RectTransform;
+            uiEffectRect.anchorMin = viewportPoint;
+            uiEffectRect.anchorMax = viewportPoint;
+            
+            for (int i = 0; i < Random.Range(1, 5); i++)
+            {
+                Singleton<UIAnimationHelper>.Instance.AnimateUIElementViewportPoint(uiEffectRect, viewportPoint, Camera.main.ScreenToViewportPoint(Singleton<UIHUDCanvas>.Instance.rtExperienceEffectTracker.position), 1f,
+                    () =>
+                    {
+                        Singleton<UIAnimationHelper>.Instance.AnimateUIElementScale(uiEffectRect, Vector2.one * 1.4f, Vector2.zero, 0.15f, () =>
+                        {
+                            Singleton<GameMaster>.Instance.CurrentSessionAttributes.AddVaccine(Random.Range(1, 10));
+                            Destroy(uiEffectRect.gameObject);
+                        });
+                    }, false);
+
+                yield return new WaitForSeconds(0.05f);
+            }
+        }
+    }
+}

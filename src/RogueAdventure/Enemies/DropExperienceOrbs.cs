@@ -1,0 +1,28 @@
+using System.Collections;
+using UnityEngine;
+
+namespace RogueAdventure.Enemies
+{
+    public class DropExperienceOrbs : MonoBehaviour
+    {
+        public GameObject experienceOrb;
+        public int minOrbs;
+        public int maxOrbs;
+
+        void Start()
+        {
+            StartCoroutine(DropOrbs());
+        }
+
+        IEnumerator DropOrbs()
+        {
+            var randomOrbs = Random.Range(minOrbs, maxOrbs);
+            for (int i = 0; i < randomOrbs; ++i)
+            {
+                Instantiate(experienceOrb, transform.position, Quaternion.identity);
+                yield return new WaitForSeconds(0.1f);
+            }
+            Destroy(gameObject);
+        }
+    }
+}

@@ -1,0 +1,125 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System;
+using DG.Tweening;
+using NORTEZA;
+using NORTEZA.Helpers;
+
+namespace RogueAdventure.Enemies
+{
+    public class PollenatorHealth : MonoBehaviour, IDamageable
+    {
+        public float startHealth;
+
+        public GameObject damageIndicator;
+        public Color damageIndicatorColor;
+        public Color damageCritIndicatorColor;
+
+        [SerializeField]
+        public Vector3 damageIndicatorOffset;
+
+        public Slider healthSlider;
+        public Text textHealth;
+
+        private float m_CurrentHealth;
+
+        private BoxCollider m_DamageCollider;
+
+        private float m_MaxHealth;
+
+        public float CurrentHealth
+        {
+            get { return m_CurrentHealth; }
+        }
+
+        public float MaxHealth
+        {
+            get { return m_MaxHealth; }
+        }
+
+        public event Action OnDamage;
+
+        public event Action<IDamageable> OnDeath;
+
+        private void Awake()
+        {
+            m_CurrentHealth += startHealth;
+            m_MaxHealth += startHealth;
+            m_DamageCollider = GetComponent<BoxCollider>();
+        }
+
+        private void Update()
+        {
+            healthSlider.maxValue = MaxHealth;
+            healthSlider.value = CurrentHealth;
+
+            textHealth.text = string.Format("{0} / {1}", CurrentHealth, MaxHealth);
+        }
+
+        public bool IsDead()
+        {
+            return m_CurrentHealth <= 0f;
+        }
+
+        public void IncreaseHealth(float health)
+        {
+            m_CurrentHealth += health;
+            m_MaxHealth += health;
+        }
+
+        public void TakeDamage(int amount, DamageType damageType, bool isCrit)
+        {
+            if (IsDead())
+                return;
+
+            amount = Math.Abs(amount);
+
+            m_CurrentHealth -= amount;
+
+            if (damageIndicator != null)
+            {
+                if (isCrit)
+                {
+                    var damageInd = Instantiate(damageIndicator, transform.position + damageIndicatorOffset + Vector3.up,
+                        Quaternion.identity).GetComponent<UIWorldSpaceIndicator>();
+                    damageInd.SetText("-" + amount, damageCritIndicatorColor, 1f);
+
+                    var damageCritInd = Instantiate(damageIndicator, transform.position + damageIndicatorOffset + Vector3.up,
+                        Quaternion.identity).GetComponent<UIWorldSpaceIndicator>();
+                    damageCritInd.SetText("CRIT!", damageCritIndicatorColor, 1f);
+                }
+                else
+                {
+                    var damageInd = Instantiate(damageIndicator, transform.position + damageIndicatorOffset + Vector3.up,
+                        Quaternion.identity).GetComponent<UIWorldSpaceIndicator>();
+                    damageInd.SetText("-" + amount, damageIndicatorColor, 1f);
+                }
+            }
+
+            if (IsDead())
+            {
+                if (OnDeath != null)
+                    OnDeath(this);
+
+                m_DamageCollider.enabled = false;
+
+                if (Cards.CardMaster.Instance.IsCardActivated(Cards.Card.CardType.Beans))
+                {
+                    GameObject baseProjectile = Singleton<GameMaster>.Instance.CurrentPlayer.GetComponent<PlayerAttack>().baseProjectile;
+                    Vector3 pos = transform.position;
+
+                    Instantiate(baseProjectile, pos + Vector3.up, Quaternion.LookRotation(Vector3.right, Vector3.up));
+                    Instantiate(baseProjectile, pos + Vector3.up, Quaternion.LookRotation(Vector3.left, Vector3.up));
+                    Instantiate(baseProjectile, pos + Vector3.up, Quaternion.LookRotation(Vector3.forward, Vector3.up));
+                    Instantiate(baseProjectile, pos + Vector3.up, Quaternion.LookRotation(Vector3.back, Vector3.up));
+                }
+            }
+
+            else
+            {
+                if (OnDamage != null)
+                    OnDamage();
+            }
+        }
+    }
+}

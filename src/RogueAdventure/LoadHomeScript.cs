@@ -1,0 +1,24 @@
+using UnityEngine;
+using NORTEZA;
+
+namespace RogueAdventure
+{
+    public class LoadHomeScript : MonoBehaviour
+    {
+        private bool m_Triggered;
+
+        void OnTriggerEnter(Collider col)
+        {
+            if (m_Triggered)
+            {
+                return;
+            }
+
+            if (col.tag == "Player")
+            {
+                m_Triggered = true;
+                GameMaster.Instance.EnterHome();
+            }
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using RogueAdventure.Enemies;
+using UnityEngine;
+
+namespace RogueAdventure
+{
+    public class ObjectiveKillBoss : Objective
+    {
+        public EnemyBossHealth enemyBoss; 
+
+        private void Awake()
+        {
+            enemyBoss.OnDeath += HandleBossDeath; 
+        }
+
+        private void OnDisable()
+        {
+            enemyBoss.OnDeath -= HandleBossDeath;
+
+        }
+
+        private void HandleBossDeath(IDamageable obj)
+        {
+            CompleteObjective(); 
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace RogueAdventure
+{
+	public class PlayerCharacterRenderer : MonoBehaviour
+    {
+        public Renderer[] myCharacterRenderers;
+    }
+}

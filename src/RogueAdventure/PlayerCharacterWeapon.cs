@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace RogueAdventure
+{
+    public class PlayerCharacterWeapon : MonoBehaviour
+    {
+        public Transform weaponHolder;
+    }
+}
