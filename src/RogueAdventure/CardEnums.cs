@@ -41,7 +41,8 @@ namespace RogueAdventure
     {
         World,
         Collision,
-        Projectile
+        Projectile,
+        None
     }
 
     public interface ISlowable

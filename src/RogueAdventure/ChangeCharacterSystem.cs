@@ -26,7 +26,7 @@ namespace RogueAdventure
 		private GameMaster.PlayerCharacters m_ActiveCharacterToChange;
 		private bool m_CanChangeCharacter;
 
-		private Player m_Player;
+		private Rewired.Player m_Player;
 
 		void Awake()
 		{

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DesignPatternTraining.Observer;
 using DG.Tweening;
 using RogueAdventure.Cards;
 using RogueAdventure.UI;

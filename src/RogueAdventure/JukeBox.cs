@@ -51,7 +51,7 @@ namespace RogueAdventure
 
             GameMaster.Instance.unlocker.Initialize((Unlocker.Result result) =>
             {
-                if (result == Unlocker.Result.Ok)
+                if (result == Unlocker.Result.Collected)
                 {
                     GameMaster.Instance.Player.CollectDailyReward();
                     GameMaster.Instance.SaveGame();

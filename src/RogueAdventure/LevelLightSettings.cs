@@ -5,7 +5,6 @@ using UnityEngine;
 
 
 using NORTEZA;
-using NORTEZA.SaveSystem;
 using NORTEZA.Helpers;
 
 

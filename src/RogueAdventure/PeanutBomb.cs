@@ -28,7 +28,7 @@ namespace RogueAdventure
         {
             if (Vector3.Distance(transform.position, m_Player.position) <= damageDistance)
             {
-                m_PlayerHealth.TakeDamage(damage, DamageType.Projectile);
+                m_PlayerHealth.TakeDamage(damage, DamageType.Projectile, false);
             }
 
             effectTransform.SetParent(null);

@@ -46,7 +46,7 @@ namespace RogueAdventure
 
                     if (aimInterface != null)
                     {
-                        aimInterface.Aim();
+                        aimInterface.Aim(true);
                     }
                 }
             }

@@ -6,8 +6,8 @@ namespace RogueAdventure
 	{
 		public class PlayerCard_Lure : PlayerCard 
         {
-			protected override PlayerCard.CardType DoGetCardType(){
-				return PlayerCard.CardType.Lure;
+			protected override Card.CardType DoGetCardType(){
+				return Card.CardType.Lure;
 			}
 
 			protected override void OnCardInitialization(){

@@ -6,7 +6,7 @@ namespace RogueAdventure
 {
     public class PlayerComponent : MonoBehaviour
     {
-        protected Player m_Player;
+        protected Rewired.Player m_Player;
 
         protected virtual void Awake()
         {

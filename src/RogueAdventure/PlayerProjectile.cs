@@ -204,11 +204,11 @@ namespace RogueAdventure
                 // sound on all its later hits too.
                 if (m_WasCritHit)
                 {
-                    PlayAudio(projectileHitCritAuduio, Singleton<GameMaster>.Instance.audioSourcePrefab, transform);
+                    projectileHitCritAuduio.PlayAudio(Singleton<GameMaster>.Instance.audioSourcePrefab, transform);
                 }
                 else
                 {
-                    PlayAudio(projectileHitAudio, Singleton<GameMaster>.Instance.audioSourcePrefab, transform);
+                    projectileHitAudio.PlayAudio(Singleton<GameMaster>.Instance.audioSourcePrefab, transform);
                 }
 
                 if (!m_IsPenetrable)
@@ -261,7 +261,7 @@ namespace RogueAdventure
             if(playDestroySound)
             {
 
-                PlayAudio(projectileDestroyedAudio, Singleton<GameMaster>.Instance.audioSourcePrefab, transform);
+                projectileDestroyedAudio.PlayAudio(Singleton<GameMaster>.Instance.audioSourcePrefab, transform);
             }
 
             if(DestroyEffect != null)

@@ -3,7 +3,6 @@
  */
 using UnityEngine;
 using RogueAdventure.Managers;
-using RogueAdventure.Level;
 using UnityEngine.UI;
 using NORTEZA.Helpers;
 using UnityEngine.AI;

@@ -10,6 +10,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using NORTEZA.Helpers;
+using NORTEZA;
 using RogueAdventure.Managers;
 using RogueAdventure.Cards;
 using System;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using RogueAdventure.Config;
 using UnityEngine;
 using UnityEngine.Assertions;
 

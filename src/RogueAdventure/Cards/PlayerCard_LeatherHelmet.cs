@@ -39,7 +39,7 @@ namespace RogueAdventure.Cards
         
         private IEnumerator GiveVaccine()
         {
-            Vector2 viewportPoint = Camera.main.WorldToViewportPoint(transform.position);
+            Vector2 viewportPoint = UnityEngine.Camera.main.WorldToViewportPoint(transform.position);
             GameObject uiEffect = Instantiate(experienceUIEffect);
             uiEffect.transform.SetParent(Singleton<UIHUDCanvas>.Instance.rtEffects);
             uiEffect.transform.localScale = Vector3.one;
@@ -50,7 +50,7 @@ namespace RogueAdventure.Cards
             
             for (int i = 0; i < Random.Range(1, 5); i++)
             {
-                Singleton<UIAnimationHelper>.Instance.AnimateUIElementViewportPoint(uiEffectRect, viewportPoint, Camera.main.ScreenToViewportPoint(Singleton<UIHUDCanvas>.Instance.rtExperienceEffectTracker.position), 1f,
+                Singleton<UIAnimationHelper>.Instance.AnimateUIElementViewportPoint(uiEffectRect, viewportPoint, UnityEngine.Camera.main.ScreenToViewportPoint(Singleton<UIHUDCanvas>.Instance.rtExperienceEffectTracker.position), 1f,
                     () =>
                     {
                         Singleton<UIAnimationHelper>.Instance.AnimateUIElementScale(uiEffectRect, Vector2.one * 1.4f, Vector2.zero, 0.15f, () =>

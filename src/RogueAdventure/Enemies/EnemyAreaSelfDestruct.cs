@@ -19,7 +19,7 @@ namespace RogueAdventure.Enemies
 		{
 			if(transform.position.x > 20 || transform.position.x < -20 || transform.position.z > 20 || transform.position.z < -20)
 			{
-				m_MyHealth.TakeDamage (m_MyHealth.health, DamageType.World);
+				m_MyHealth.TakeDamage (m_MyHealth.health, DamageType.World, false);
 				this.enabled = false;
 			}
 		}

@@ -1,5 +1,6 @@
 using NORTEZA;
 using NORTEZA.Helpers;
+using Helpers = NORTEZA.Helpers;
 using System;
 using System.Collections;
 using System.Collections.Generic;

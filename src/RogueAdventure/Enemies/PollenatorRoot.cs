@@ -72,7 +72,7 @@ namespace RogueAdventure.Enemies
             {
                 IDamageable obj = col.GetComponent(typeof(IDamageable)) as IDamageable;
                 if (obj != null)
-                    obj.TakeDamage(damageOnHit, DamageType.Collision);
+                    obj.TakeDamage(damageOnHit, DamageType.Collision, false);
             }
         }
         

@@ -103,7 +103,7 @@ namespace RogueAdventure.Enemies
 
             IDamageable obj = col.GetComponent(typeof(IDamageable)) as IDamageable;
             if (obj != null)
-                obj.TakeDamage(1, DamageType.Collision);
+                obj.TakeDamage(1, DamageType.Collision, false);
         }
     }
 }

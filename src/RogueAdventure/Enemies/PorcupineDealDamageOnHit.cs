@@ -15,7 +15,7 @@ namespace RogueAdventure.Enemies
 
                 IDamageable obj = col.GetComponent(typeof(IDamageable)) as IDamageable;
                 if (obj != null)
-                    obj.TakeDamage(damage, DamageType.Collision);
+                    obj.TakeDamage(damage, DamageType.Collision, false);
             }
         }
     }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Helpers = NORTEZA.Helpers;
 
 namespace RogueAdventure.Enemies {
     public class WallToWallChargeMovement : EnemyMovement {

@@ -109,7 +109,7 @@ namespace RogueAdventure.Objects
                 var go = Instantiate(enterIndicator, transform.position + Vector3.up, Quaternion.identity);
                 go.GetComponent<UIWorldSpaceIndicator>().SetText("ENTERING!", enterIndicatorColor, 1f);
             }
-            Camera.main.GetComponentInParent<Animator>().SetTrigger("LevelComplete");
+            UnityEngine.Camera.main.GetComponentInParent<Animator>().SetTrigger("LevelComplete");
             m_ShuttleEntered = true;
             CollectUncollectedOrbs();
             if (ShuttleAnimator != null)

@@ -60,7 +60,7 @@ namespace RogueAdventure.Objects
 
             if (experienceUIEffect != null)
             {
-                Vector2 viewportPosition = Camera.main.WorldToViewportPoint(transform.position);
+                Vector2 viewportPosition = UnityEngine.Camera.main.WorldToViewportPoint(transform.position);
                 var go = Instantiate(experienceUIEffect);
                 go.transform.SetParent(Singleton<UIHUDCanvas>.Instance.rtEffects);
                 go.transform.localScale = Vector3.one;
@@ -68,7 +68,7 @@ namespace RogueAdventure.Objects
                 uiEffectRect.anchorMin = viewportPosition;
                 uiEffectRect.anchorMax = viewportPosition;
                 Singleton<UIAnimationHelper>.Instance.AnimateUIElementViewportPoint(uiEffectRect, viewportPosition,
-                        Camera.main.ScreenToViewportPoint(Singleton<UIHUDCanvas>.Instance.rtExperienceEffectTracker.position), 1f, () =>
+                        UnityEngine.Camera.main.ScreenToViewportPoint(Singleton<UIHUDCanvas>.Instance.rtExperienceEffectTracker.position), 1f, () =>
                         {
                             Singleton<UIAnimationHelper>.Instance.AnimateUIElementScale(uiEffectRect, Vector2.one * 1.4f, Vector2.zero, 0.15f, () =>
                                 {

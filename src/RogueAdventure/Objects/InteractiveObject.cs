@@ -10,7 +10,7 @@ namespace RogueAdventure.Objects
     {
         public float interactionDistance;
 
-        protected Player m_Player;
+        protected Rewired.Player m_Player;
         private static KeyValuePair<IInteractable, float> m_ActiveObject;
         public static KeyValuePair<IInteractable, float> activeObject
         {

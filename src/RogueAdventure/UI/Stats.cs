@@ -68,7 +68,7 @@ namespace RogueAdventure.UI
                         // and starts a new game.
                         unlocker.Initialize((Unlocker.Result result) =>
                         {
-                            if (result == Unlocker.Result.Success)
+                            if (result == Unlocker.Result.Collected)
                             {
                                 GameMaster.Instance.Player.ResetDropChance();
                             }

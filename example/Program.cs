@@ -1,0 +1,118 @@
+/*
+ * The start: does the host's part and no more. It sets up the world, loads "init" and runs frames
+ * driven by typed lines, feeding input through the "touchi" custom controller:
+ *   press ACTION            the button down for one frame, then up
+ *   hold ACTION FRAMES      the button down for that many frames, then up
+ *   move X Y FRAMES         the move axes at X (right) and Y (up) for that many frames
+ *   click NAME              the active, interactable button of that name is clicked
+ *   escape                  the Escape key pressed for one frame
+ *   wait FRAMES             frames with no input
+ *   quit
+ * It prints the game's Debug.Log output and, after each line, a status line.
+ */
+using System;
+using System.Globalization;
+using NORTEZA.Helpers;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+namespace RogueAdventure.Example
+{
+	public static class Program
+	{
+		public static void Main()
+		{
+			World.Setup();
+			SceneManager.LoadScene("init");
+			Host.Frames(3);
+			Console.WriteLine(Status());
+			string line;
+			while ((line = Console.ReadLine()) != null)
+			{
+				string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+				if (words.Length == 0)
+				{
+					continue;
+				}
+				if (words[0] == "quit")
+				{
+					break;
+				}
+				try
+				{
+					Run(words);
+				}
+				catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+				{
+					Console.WriteLine("Usage: press ACTION | hold ACTION FRAMES | move X Y FRAMES | click NAME | escape | wait FRAMES | quit");
+				}
+				Console.WriteLine(Status());
+			}
+		}
+
+		public static void Run(string[] words)
+		{
+			switch (words[0])
+			{
+				case "press":
+				case "hold":
+					World.Touch.SetButtonValue(words[1], true);
+					Host.Frames(words[0] == "press" ? 1 : Number(words[2]));
+					World.Touch.SetButtonValue(words[1], false);
+					Host.Frame();
+					break;
+				case "move":
+					World.Touch.SetAxisValue(0, float.Parse(words[1], CultureInfo.InvariantCulture));
+					World.Touch.SetAxisValue(1, float.Parse(words[2], CultureInfo.InvariantCulture));
+					Host.Frames(Number(words[3]));
+					World.Touch.SetAxisValue(0, 0);
+					World.Touch.SetAxisValue(1, 0);
+					Host.Frame();
+					break;
+				case "click":
+					GameObject target = GameObject.Find(words[1]);
+					Button button = target == null ? null : target.GetComponent<Button>();
+					if (button == null || !button.interactable || !button.enabled)
+					{
+						Console.WriteLine("No button to click: " + words[1]);
+						break;
+					}
+					button.onClick.Invoke();
+					Host.Frame();
+					break;
+				case "escape":
+					Input.SetKey(KeyCode.Escape, true);
+					Host.Frame();
+					Input.SetKey(KeyCode.Escape, false);
+					break;
+				case "wait":
+					Host.Frames(Number(words[1]));
+					break;
+				default:
+					throw new FormatException();
+			}
+		}
+
+		static int Number(string word)
+		{
+			return int.Parse(word, CultureInfo.InvariantCulture);
+		}
+
+		public static string Status()
+		{
+			GameMaster master = Singleton<GameMaster>.Instance;
+			string status = string.Format(CultureInfo.InvariantCulture, "[{0:0.0}s] scene={1}", Time.time, SceneManager.GetActiveScene().name);
+			if (master != null && master.CurrentPlayer != null)
+			{
+				Vector3 p = master.CurrentPlayer.transform.position;
+				status += string.Format(CultureInfo.InvariantCulture, " player=({0:0.0}, {1:0.0}, {2:0.0})", p.x, p.y, p.z);
+			}
+			if (master != null && master.CurrentSessionAttributes != null)
+			{
+				status += " health=" + master.CurrentSessionAttributes.CurrentHealth + " vaccine=" + master.CurrentSessionAttributes.VaccineCollected;
+			}
+			return status;
+		}
+	}
+}
