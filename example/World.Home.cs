@@ -49,6 +49,7 @@ namespace RogueAdventure.Example
 				GameObject home = Make("DoorHome", null, new Vector3(10, 1, 0));
 				home.AddComponent<LoadHomeScript>();
 				Box(home, new Vector3(2, 2, 20), true);
+				BuildYard();
 			});
 		}
 

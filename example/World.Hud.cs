@@ -86,6 +86,7 @@ namespace RogueAdventure.Example
 					Ui<Image>("Icon", items.items[i]);
 				}
 				menu.menuPanel.gameObject.SetActive(false);
+				BuildSettings(t);
 			});
 		}
 	}

@@ -3,7 +3,6 @@
  * screen fader, the UI animation helper, the event system, the touch controls and the unlocker
  * under its canvas.
  */
-using System.Collections.Generic;
 using NORTEZA.Helpers;
 using RogueAdventure.Cards;
 using RogueAdventure.Managers;
@@ -42,12 +41,9 @@ namespace RogueAdventure.Example
 				camera.tag = "MainCamera";
 				camera.AddComponent<UnityEngine.Camera>();
 				gameMaster.unlocker = Unlocker(Inactive(Make("UnlockerCanvas", master.transform)).transform);
+				BuildTouchControls(gameMaster.touchControllers);
+				BuildMasterExtras(master, camera);
 			});
-		}
-
-		static List<WorldTier> Tiers()
-		{
-			return new List<WorldTier>();
 		}
 
 		static Unlocker Unlocker(Transform canvas)

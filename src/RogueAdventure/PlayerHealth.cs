@@ -118,7 +118,7 @@ namespace RogueAdventure
 				return;
 			}
 
-			GameMaster.Instance.CurrentSessionAttributes.CurrentHealth += amount;
+			GameMaster.Instance.CurrentSessionAttributes.CurrentHealth -= amount;
 
 			if (OnPlayerHealthDecreased != null)
 			{
