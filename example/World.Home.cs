@@ -50,6 +50,7 @@ namespace RogueAdventure.Example
 				home.AddComponent<LoadHomeScript>();
 				Box(home, new Vector3(2, 2, 20), true);
 				BuildYard();
+				DecorateYard();
 			});
 		}
 
