@@ -108,6 +108,10 @@ namespace UnityEngine
 			var list = new List<Object>();
 			foreach (GameObject go in Host.LiveObjects())
 			{
+				if (!go.activeInHierarchy)
+				{
+					continue;
+				}
 				if (type == typeof(GameObject) || type.IsAssignableFrom(typeof(GameObject)))
 				{
 					list.Add(go);
