@@ -1,10 +1,14 @@
 /*
- * The start: does the host's part and no more. It sets up the world, loads "init" and runs frames
- * driven by typed lines, feeding input through the "touchi" custom controller:
+ * The start: does the host's part and no more. It sets up the world, loads "init" (or the scene
+ * its argument names, e.g. "norteza_logo") and runs frames driven by typed lines, feeding input
+ * through the "touchi" custom controller and the touch controls:
  *   press ACTION            the button down for one frame, then up
  *   hold ACTION FRAMES      the button down for that many frames, then up
  *   move X Y FRAMES         the move axes at X (right) and Y (up) for that many frames
  *   click NAME              the active, interactable button of that name is clicked
+ *   slide NAME VALUE        the active slider of that name is set to VALUE
+ *   drag X Y FRAMES         the joystick knob X right and Y up (pixels) for FRAMES, then let go
+ *   tap NAME                the touch button of that name down for one frame, then up
  *   escape                  the Escape key pressed for one frame
  *   wait FRAMES             frames with no input
  *   quit
@@ -14,6 +18,7 @@ using System;
 using System.Globalization;
 using NORTEZA.Helpers;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -21,10 +26,10 @@ namespace RogueAdventure.Example
 {
 	public static class Program
 	{
-		public static void Main()
+		public static void Main(string[] args)
 		{
 			World.Setup();
-			SceneManager.LoadScene("init");
+			SceneManager.LoadScene(args.Length > 0 ? args[0] : "init");
 			Host.Frames(3);
 			Console.WriteLine(Status());
 			string line;
@@ -43,9 +48,9 @@ namespace RogueAdventure.Example
 				{
 					Run(words);
 				}
-				catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+				catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is NullReferenceException)
 				{
-					Console.WriteLine("Usage: press ACTION | hold ACTION FRAMES | move X Y FRAMES | click NAME | escape | wait FRAMES | quit");
+					Console.WriteLine("Usage: press ACTION | hold ACTION FRAMES | move X Y FRAMES | click NAME | slide NAME VALUE | drag X Y FRAMES | tap NAME | escape | wait FRAMES | quit");
 				}
 				Console.WriteLine(Status());
 			}
@@ -79,6 +84,25 @@ namespace RogueAdventure.Example
 						break;
 					}
 					button.onClick.Invoke();
+					Host.Frame();
+					break;
+				case "slide":
+					GameObject.Find(words[1]).GetComponent<Slider>().value = float.Parse(words[2], CultureInfo.InvariantCulture);
+					break;
+				case "drag":
+					var joystick = GameObject.Find("Joystick").GetComponent<BobMobileJoystick>();
+					var pointer = new PointerEventData(EventSystem.current);
+					pointer.position = World.JoystickRest + new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), 0);
+					joystick.OnDrag(pointer);
+					Host.Frames(Number(words[3]));
+					joystick.OnPointerUp(pointer);
+					Host.Frame();
+					break;
+				case "tap":
+					var touch = GameObject.Find(words[1]).GetComponent<BobMobileButton>();
+					touch.SetDownState();
+					Host.Frame();
+					touch.SetUpState();
 					Host.Frame();
 					break;
 				case "escape":
