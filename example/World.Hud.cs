@@ -75,6 +75,9 @@ namespace RogueAdventure.Example
 				menu.buttonEndjourney = Ui<Button>("EndJourney", menu.rtMainMenu);
 				menu.buttonExit = Ui<Button>("Exit", menu.rtMainMenu);
 				menu.firstSelected = menu.buttonResume.gameObject;
+				var mainMenu = menu.rtMainMenu.gameObject.AddComponent<UIMainMenu>();
+				mainMenu.buttonRespawn = menu.buttonRespawn;
+				mainMenu.textRespawnButton = Ui<Text>("Label", menu.buttonRespawn.transform);
 				var items = menu.menuPanel.gameObject.AddComponent<PauseScreenItems>();
 				items.lockedSprite = new Sprite { name = "Locked" };
 				items.colorNormal = Color.white;

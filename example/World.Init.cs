@@ -40,6 +40,8 @@ namespace RogueAdventure.Example
 				GameObject camera = Make("MainCamera", master.transform, new Vector3(0, 20, 0));
 				camera.tag = "MainCamera";
 				camera.AddComponent<UnityEngine.Camera>();
+				// The camera rig's animator, which a shuttle door sets "LevelComplete" on.
+				camera.AddComponent<Animator>();
 				gameMaster.unlocker = Unlocker(Inactive(Make("UnlockerCanvas", master.transform)).transform);
 				BuildTouchControls(gameMaster.touchControllers);
 				BuildMasterExtras(master, camera);

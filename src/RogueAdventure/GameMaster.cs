@@ -460,7 +460,7 @@ namespace RogueAdventure
 				return;
 			}
 			
-			ChangeScene(m_CurrentTierLevel);
+			ChangeScene(m_CurrentTierLevel, SpawnPlayer);
 		}
 
 		
@@ -474,7 +474,7 @@ namespace RogueAdventure
 			else
 			{
 				Debug.Log("Restarting tier: " + m_CurrentTierLevel);
-				ChangeScene(m_CurrentTierLevel);
+				ChangeScene(m_CurrentTierLevel, SpawnPlayer);
 
 				OnGameResumed?.Invoke();
 			}
@@ -498,7 +498,7 @@ namespace RogueAdventure
 			{
 				var cards = CardMaster.Instance.GetRandomNotActivatedNotLockedCards(3);
 
-				if (cards.Count >= 3)
+				if (!cards.Contains(CardMaster.Instance.EmptyCard))
 				{
 					ChangeScene("store");
 				}		
