@@ -6,6 +6,7 @@
 using NORTEZA.Helpers;
 using RogueAdventure.Cards;
 using RogueAdventure.Managers;
+using UnityEditor.Events;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.EventSystems;
@@ -65,6 +66,7 @@ namespace RogueAdventure.Example
 			unlocker.vaccineCollectedObj = unlocker.textVaccineCollected.gameObject;
 			unlocker.buttonContinue = Ui<Button>("UnlockContinue", t);
 			unlocker.textContinueButton = Ui<Text>("Label", unlocker.buttonContinue.transform);
+			UnityEventTools.AddPersistentListener(unlocker.buttonContinue.onClick, () => canvas.gameObject.SetActive(false));
 			return unlocker;
 		}
 	}

@@ -18,7 +18,8 @@ namespace UnityEngine.Events
 
 	// The listeners are kept in serialized lists, so a copy made by Instantiate has them too. As
 	// with the listeners Unity's editor sets, a listener that is a method of an object copied along
-	// with the event is called on that object's copy.
+	// with the event is called on that object's copy. The editor's (persistent) listeners stay
+	// when the runtime ones are removed.
 	[Serializable]
 	public abstract class UnityEventBase
 	{
@@ -26,11 +27,19 @@ namespace UnityEngine.Events
 		private List<Delegate> m_Calls = new List<Delegate>();
 		[SerializeField]
 		private List<Object> m_Targets = new List<Object>();
+		[SerializeField]
+		private int m_PersistentCount;
 
 		public void RemoveAllListeners()
 		{
-			m_Calls.Clear();
-			m_Targets.Clear();
+			m_Calls.RemoveRange(m_PersistentCount, m_Calls.Count - m_PersistentCount);
+			m_Targets.RemoveRange(m_PersistentCount, m_Targets.Count - m_PersistentCount);
+		}
+
+		internal void AddPersistentCall(Delegate call)
+		{
+			m_Calls.Insert(m_PersistentCount, call);
+			m_Targets.Insert(m_PersistentCount++, call.Target as Object);
 		}
 
 		protected void AddCall(Delegate call)
@@ -45,7 +54,7 @@ namespace UnityEngine.Events
 
 		protected void RemoveCall(Delegate call)
 		{
-			for (int i = m_Calls.Count - 1; i >= 0; i--)
+			for (int i = m_Calls.Count - 1; i >= m_PersistentCount; i--)
 			{
 				if (Resolve(i).Equals(call))
 				{
@@ -408,6 +417,19 @@ namespace UnityEngine.UI
 			}
 			m_Value = newValue;
 			m_OnValueChanged?.Invoke(newValue);
+		}
+	}
+}
+
+namespace UnityEditor.Events
+{
+	// The editor's way of wiring a listener into a scene's event; the host uses it for the wiring
+	// the original scenes hold.
+	public static class UnityEventTools
+	{
+		public static void AddPersistentListener(UnityEngine.Events.UnityEvent unityEvent, UnityEngine.Events.UnityAction call)
+		{
+			unityEvent.AddPersistentCall(call);
 		}
 	}
 }
