@@ -104,6 +104,7 @@ namespace RogueAdventure.UI
 
             PlayerAttack.OnPowerCapacityChanged += HandlePowerCapacityChange;
 
+            GameMaster.OnCharacterUnlocked += HandleCharacterUnlocking;
         }
 
         private void HandlePowerCapacityChange(int currentRecharge, int maxRecharge)
@@ -124,6 +125,7 @@ namespace RogueAdventure.UI
             SessionAttributes.OnHealthChanged -= HandleHealthChange;
 
             PlayerAttack.OnPowerCapacityChanged -= HandlePowerCapacityChange;
+            GameMaster.OnCharacterUnlocked -= HandleCharacterUnlocking;
         }
 
         private void Update()

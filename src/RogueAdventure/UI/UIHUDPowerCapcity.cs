@@ -58,7 +58,9 @@ namespace RogueAdventure.UI
                 // Images whose index is below currentPower count as available: with 2 of 4,
                 // children 0 and 1 get powerColorAvailable and children 2 and 3 get
                 // powerColorUsed.
-                powerHolder.GetChild(i).GetComponent<Image>().color = i < currentPower ? powerColorAvailable : powerColorUsed;
+                // A rebuilt row's old images go only at the end of the frame: the row is the last
+                // maxPower children.
+                powerHolder.GetChild(powerHolder.childCount - maxPower + i).GetComponent<Image>().color = i < currentPower ? powerColorAvailable : powerColorUsed;
             }
         }
 
