@@ -4,6 +4,7 @@ using UnityEngine;
 using NORTEZA;
 using RogueAdventure.UI;
 using NORTEZA.Helpers;
+using RogueAdventure.Cards;
 
 namespace RogueAdventure
 {
@@ -47,6 +48,11 @@ namespace RogueAdventure
 
 			m_PlayerCharacter = GetComponent<PlayerCharacter>();
 			m_Movement = GetComponent<PlayerMovement>();
+		}
+
+		private void Start()
+		{
+			m_CardVaccination = CardMaster.Instance.IsCardActivated(Card.CardType.Antihistamine);
 		}
 
 		public void SetInvulnerabilityTime(float amount, bool forced = false)
