@@ -20,7 +20,7 @@ namespace RogueAdventure.Example
 				exit.AddComponent<LoadStartLevelScript>();
 				Box(exit, new Vector3(2, 2, 20), true).enabled = false;
 
-				GameObject pickup = Make("Inhaler", null, new Vector3(0, 1, 6));
+				GameObject pickup = Make("InhalerPickup", null, new Vector3(0, 1, 6));
 				Box(pickup, Vector3.one, true);
 				var inhaler = pickup.AddComponent<InhalerTrigger>();
 				inhaler.effectDoor = Inactive(Make("EffectDoor", null, exit.transform.position));
@@ -37,9 +37,9 @@ namespace RogueAdventure.Example
 				Seat(seats, GameMaster.PlayerCharacters.Billy, new Vector3(6, 1, 0));
 				Seat(seats, GameMaster.PlayerCharacters.Spoopy, new Vector3(6, 1, 6));
 				var figures = Add<HomeCharacterVisibility>("SeatFigures");
-				figures.Bob = Make("SeatBob", figures.transform);
-				figures.Billy = Make("SeatBilly", figures.transform);
-				figures.Spoopy = Make("SeatSpoopy", figures.transform);
+				figures.Bob = Make("FigureBob", figures.transform);
+				figures.Billy = Make("FigureBilly", figures.transform);
+				figures.Spoopy = Make("FigureSpoopy", figures.transform);
 			});
 
 			Host.RegisterScene("home_yard", () =>

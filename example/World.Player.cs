@@ -54,6 +54,11 @@ namespace RogueAdventure.Example
 
 		static void CreatePlayerPrefabs()
 		{
+			// The player's shots pass through each other and the player (the layer collision matrix).
+			int projectiles = LayerMask.NameToLayer("PlayerProjectile");
+			Physics.IgnoreLayerCollision(projectiles, projectiles);
+			Physics.IgnoreLayerCollision(projectiles, LayerMask.NameToLayer("Player"));
+
 			AudioSourcePrefab = Host.Prefab(() => Add<AudioSource>("AudioSource").gameObject);
 			WorldIndicatorPrefab = Host.Prefab(BuildWorldIndicator);
 			ExperienceUIEffectPrefab = Host.Prefab(() => UiEffect("ExperienceUIEffect"));
@@ -145,7 +150,6 @@ namespace RogueAdventure.Example
 				TempItem(TemporaryItem.E_TemporaryItems.Powerless, "POWERLESS!", "POWERED")
 			};
 
-			root.AddComponent<LineRenderer>();
 			var aim = root.AddComponent<PlayerAim>();
 			aim.thickness = 0.05f;
 			aim.lineMaterial = new Material { name = "AimLine" };
@@ -155,8 +159,6 @@ namespace RogueAdventure.Example
 
 			AddCards(root);
 
-			// Last, so that the components above still find them in their OnDisable when the
-			// player is destroyed (the stand-in retires a dying object's components in order).
 			// Friction takes acceleration * friction * dt off each frame and acceleration adds up to
 			// acceleration * speed * dt, so the script's defaults (10, 6) never get a speed of 6 going:
 			// these reach about 5.6 in a few frames and stop in about half a second.
@@ -298,6 +300,7 @@ namespace RogueAdventure.Example
 		static GameObject BuildProjectile()
 		{
 			GameObject root = Make("PlayerProjectile");
+			root.layer = LayerMask.NameToLayer("PlayerProjectile");
 			root.AddComponent<Rigidbody>().useGravity = false;
 			var sphere = root.AddComponent<SphereCollider>();
 			sphere.radius = 0.25f;

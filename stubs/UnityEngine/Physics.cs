@@ -5,7 +5,8 @@
  * 2r x height x 2r) and spheres, placed by their transform. Each physics step moves the
  * non-kinematic Rigidbodies (gravity, blocked by solid colliders, plain ground friction) and then
  * sends OnTriggerEnter/OnTriggerExit and OnCollisionEnter for the pairs that start or stop touching.
- * Objects on the layer named "NoCollisions" are neither blocked nor block anything.
+ * Objects on the layer named "NoCollisions" are neither blocked nor block anything; pairs of
+ * layers given to IgnoreLayerCollision (the layer collision matrix) neither block nor trigger.
  */
 using System;
 using System.Collections.Generic;
@@ -369,6 +370,17 @@ namespace UnityEngine
 		private static List<Pair> s_Triggers = new List<Pair>();
 		private static HashSet<Pair> s_TriggerSet = new HashSet<Pair>();
 		private static HashSet<Pair> s_ContactSet = new HashSet<Pair>();
+		private static HashSet<(int, int)> s_IgnoredLayers = new HashSet<(int, int)>();
+
+		public static void IgnoreLayerCollision(int layer1, int layer2)
+		{
+			s_IgnoredLayers.Add((Math.Min(layer1, layer2), Math.Max(layer1, layer2)));
+		}
+
+		private static bool Ignored(GameObject a, GameObject b)
+		{
+			return s_IgnoredLayers.Contains((Math.Min(a.layer, b.layer), Math.Max(a.layer, b.layer)));
+		}
 
 		public static bool Raycast(Ray ray, float maxDistance)
 		{
@@ -458,7 +470,7 @@ namespace UnityEngine
 					}
 					Collider a = colliders[i];
 					Collider b = colliders[j];
-					if (ReferenceEquals(a.gameObject, b.gameObject) || (!(bodies[i] is null) && ReferenceEquals(bodies[i], bodies[j])))
+					if (ReferenceEquals(a.gameObject, b.gameObject) || (!(bodies[i] is null) && ReferenceEquals(bodies[i], bodies[j])) || Ignored(a.gameObject, b.gameObject))
 					{
 						continue;
 					}
@@ -523,6 +535,7 @@ namespace UnityEngine
 			s_Triggers = new List<Pair>();
 			s_TriggerSet = new HashSet<Pair>();
 			s_ContactSet = new HashSet<Pair>();
+			s_IgnoredLayers = new HashSet<(int, int)>();
 		}
 
 		internal static bool IsLive(Component c)
@@ -634,7 +647,7 @@ namespace UnityEngine
 			var obstacles = new List<Shape>();
 			foreach (Collider c in colliders)
 			{
-				if (c.isTrigger || IsUnder(c.transform, mover) || IsGhost(c.gameObject))
+				if (c.isTrigger || IsUnder(c.transform, mover) || IsGhost(c.gameObject) || Ignored(mover.gameObject, c.gameObject))
 				{
 					continue;
 				}
