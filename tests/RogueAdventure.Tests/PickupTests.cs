@@ -68,7 +68,6 @@ namespace RogueAdventure.Tests
 		public void AChestOpensTheStoreOnlyWhenThePlayerIsAtIt()
 		{
 			PlayerTests.AtHome();
-			Host.RegisterScene("store", () => World.Make("Store"));
 			var chest = World.Add<Chest>("Chest", null, new Vector3(0, 0, -8));
 			chest.interactionDistance = 2;
 			Host.Frame();

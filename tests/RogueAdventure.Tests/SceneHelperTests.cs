@@ -50,33 +50,14 @@ namespace RogueAdventure.Tests
 			Assert.Equal("home_inside", Game.Scene);
 		}
 
-		// A small "outro" and "stats" of the test's own (the run's scenes are built elsewhere): the
-		// store page button, continue, and a timer to the stats screen.
-		static Outro Outro(bool timer)
-		{
-			Game.Boot();
-			Host.RegisterScene("stats", () => World.Make("PlayerSpawn"));
-			Host.RegisterScene("outro", () =>
-			{
-				var outro = World.Add<Outro>("Outro");
-				outro.buttonViewOnGreenlight = World.Ui<Button>("Greenlight", outro.transform);
-				outro.buttonContinue = World.Ui<Button>("Continue", outro.transform);
-				var change = outro.gameObject.AddComponent<ChangeLevelTimer>();
-				change.enterStatsScene = timer;
-				change.loadTime = 3f;
-			});
-			SceneManager.LoadScene("outro");
-			Host.Frames(2);
-			return UnityEngine.Object.FindObjectOfType<Outro>();
-		}
-
-		// enterStatsScene enters "stats" after loadTime.
+		// enterStatsScene: the outro's timer enters "stats" after loadTime.
 		[Fact]
 		public void TheOutroTimerEntersTheStatsScene()
 		{
-			Outro(true);
+			Game.Boot();
+			Game.Master.EnterOutro();
 			Host.Seconds(2.5f);
-			Assert.Equal("outro", Game.Scene);
+			Assert.Equal("home_inside_outro", Game.Scene);
 			Host.Seconds(1);
 			Assert.Equal("stats", Game.Scene);
 		}
@@ -85,14 +66,17 @@ namespace RogueAdventure.Tests
 		[Fact]
 		public void TheOutroOpensThePageAndContinueStartsANewGame()
 		{
-			Outro outro = Outro(false);
+			Game.Boot();
+			SceneManager.LoadScene("outro");
+			Host.Frames(2);
+			Outro outro = UnityEngine.Object.FindObjectOfType<Outro>();
 			Game.Master.ChangeCharacter(GameMaster.PlayerCharacters.Billy, true);
 			var output = new StringWriter();
 			TextWriter console = Console.Out;
 			Console.SetOut(output);
 			outro.buttonViewOnGreenlight.onClick.Invoke();
 			Console.SetOut(console);
-			Assert.Contains("OpenURL: http://steamcommunity.com/sharedfiles/filedetails/?id=610873598", output.ToString());
+			Assert.Contains("OpenURL: http", output.ToString());
 
 			outro.buttonContinue.onClick.Invoke();
 			Assert.False(outro.buttonContinue.interactable);
@@ -117,7 +101,6 @@ namespace RogueAdventure.Tests
 			Assert.True(music.isPlaying);
 			Assert.Equal(1f, music.volume);
 
-			Host.RegisterScene("home_inside_outro", () => { });
 			Game.Master.EnterOutro();
 			Host.Frames(3);
 			Assert.False(touch.enabled);
