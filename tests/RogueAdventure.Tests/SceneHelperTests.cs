@@ -1,10 +1,8 @@
 using System;
 using System.IO;
-using NORTEZA;
 using RogueAdventure.Example;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
 
 namespace RogueAdventure.Tests
