@@ -5,7 +5,8 @@
  * 2r x height x 2r) and spheres, placed by their transform. Each physics step moves the
  * non-kinematic Rigidbodies (gravity, blocked by solid colliders, plain ground friction) and then
  * sends OnTriggerEnter/OnTriggerExit and OnCollisionEnter for the pairs that start or stop touching.
- * Objects on the layer named "NoCollisions" are neither blocked nor block anything.
+ * Objects on the layer named "NoCollisions" are neither blocked nor block anything, and two layers
+ * set apart by IgnoreLayerCollision (the project's layer matrix) neither meet nor block each other.
  */
 using System;
 using System.Collections.Generic;
@@ -369,6 +370,19 @@ namespace UnityEngine
 		private static List<Pair> s_Triggers = new List<Pair>();
 		private static HashSet<Pair> s_TriggerSet = new HashSet<Pair>();
 		private static HashSet<Pair> s_ContactSet = new HashSet<Pair>();
+		private static readonly HashSet<(int, int)> s_IgnoredLayers = new HashSet<(int, int)>();
+
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+		{
+			if (ignore)
+			{
+				s_IgnoredLayers.Add(LayerPair(layer1, layer2));
+			}
+			else
+			{
+				s_IgnoredLayers.Remove(LayerPair(layer1, layer2));
+			}
+		}
 
 		public static bool Raycast(Ray ray, float maxDistance)
 		{
@@ -458,7 +472,7 @@ namespace UnityEngine
 					}
 					Collider a = colliders[i];
 					Collider b = colliders[j];
-					if (ReferenceEquals(a.gameObject, b.gameObject) || (!(bodies[i] is null) && ReferenceEquals(bodies[i], bodies[j])))
+					if (ReferenceEquals(a.gameObject, b.gameObject) || (!(bodies[i] is null) && ReferenceEquals(bodies[i], bodies[j])) || Ignored(a.gameObject, b.gameObject))
 					{
 						continue;
 					}
@@ -517,12 +531,13 @@ namespace UnityEngine
 			}
 		}
 
-		// Forgets the overlapping pairs (the host calls it when it resets).
+		// Forgets the overlapping pairs and the layer matrix (the host calls it when it resets).
 		internal static void ResetState()
 		{
 			s_Triggers = new List<Pair>();
 			s_TriggerSet = new HashSet<Pair>();
 			s_ContactSet = new HashSet<Pair>();
+			s_IgnoredLayers.Clear();
 		}
 
 		internal static bool IsLive(Component c)
@@ -634,7 +649,7 @@ namespace UnityEngine
 			var obstacles = new List<Shape>();
 			foreach (Collider c in colliders)
 			{
-				if (c.isTrigger || IsUnder(c.transform, mover) || IsGhost(c.gameObject))
+				if (c.isTrigger || IsUnder(c.transform, mover) || IsGhost(c.gameObject) || Ignored(mover.gameObject, c.gameObject))
 				{
 					continue;
 				}
@@ -721,6 +736,16 @@ namespace UnityEngine
 		private static bool Pushed(Rigidbody body)
 		{
 			return !(body is null) && !body.isKinematic;
+		}
+
+		private static (int, int) LayerPair(int a, int b)
+		{
+			return a < b ? (a, b) : (b, a);
+		}
+
+		private static bool Ignored(GameObject a, GameObject b)
+		{
+			return s_IgnoredLayers.Contains(LayerPair(a.layer, b.layer));
 		}
 
 		private static bool IsGhost(GameObject go)

@@ -62,7 +62,7 @@ namespace RogueAdventure.Enemies
                 Vector3 followDirection = (m_Target.position - m_MyTransform.position).normalized;
                 float distance = Vector3.Distance(m_MyTransform.position, m_Target.position);
 
-                if (m_Target == Singleton<GameMaster>.Instance.CurrentPlayer)
+                if (m_Target == Singleton<GameMaster>.Instance.CurrentPlayer.transform)
                 {
                     if (distance <= m_FollowDistance && !IsPlayerBehindWall(followDirection))
                     {
