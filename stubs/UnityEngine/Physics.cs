@@ -529,7 +529,7 @@ namespace UnityEngine
 			}
 		}
 
-		// Forgets the overlapping pairs (the host calls it when it resets).
+		// Forgets the overlapping pairs and the layer matrix (the host calls it when it resets).
 		internal static void ResetState()
 		{
 			s_Triggers = new List<Pair>();
