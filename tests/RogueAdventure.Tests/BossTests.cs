@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using NORTEZA.Helpers;
 using RogueAdventure.Enemies;
+using RogueAdventure.UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -8,18 +10,26 @@ namespace RogueAdventure.Tests
 {
 	public class BossTests
 	{
-		// Waits out the nut boss's intro, takes its health and waits for its death to play out.
-		static void BeatNutBoss()
+		// Waits out the nut boss's intro, takes its health and waits for its death to play out,
+		// closing the character unlock window that pauses the game; gives the unlocked name shown.
+		static string BeatNutBoss()
 		{
 			var boss = Object.FindObjectOfType<NutBoss>();
+			UIHUDCanvas hud = Singleton<UIHUDCanvas>.Instance;
+			hud.textUnlockItemName.text = string.Empty;
 			Host.Seconds(4.5f);
 			boss.GetComponent<EnemyBossHealth>().TakeDamage(100, DamageType.Projectile, false);
+			Lair.Until(() => boss == null || Time.timeScale == 0f, 10);
+			string shown = hud.textUnlockItemName.text;
+			hud.buttonUnlockContinue.onClick.Invoke();
 			Lair.Until(() => boss == null, 10);
 			Assert.True(boss == null);
+			return shown;
 		}
 
-		// Job 19: the nut boss shows in its intro, then jumps and shoots; beaten it unlocks Billy (not
-		// silently), counts the level and shows the exit; beaten again it unlocks Spoopy.
+		// Job 19: the nut boss shows in its intro, then jumps and shoots; beaten it unlocks Billy (the
+		// HUD's unlock window shows him), counts the level and shows the exit; beaten again it unlocks
+		// Spoopy.
 		[Fact]
 		public void BeatingTheNutBossUnlocksBillyThenSpoopy()
 		{
@@ -43,7 +53,7 @@ namespace RogueAdventure.Tests
 			SceneManager.LoadScene("cw_peanutboss");
 			Host.Frame();
 			Game.Master.SpawnPlayer();
-			BeatNutBoss();
+			Assert.Equal("Billy", BeatNutBoss());
 			Assert.Equal(new[] { GameMaster.PlayerCharacters.Billy }, unlocked);
 			Assert.Equal(1, Game.Master.Player.CompletedLevels);
 			Assert.NotNull(GameObject.Find("BossCompleted"));
@@ -51,7 +61,7 @@ namespace RogueAdventure.Tests
 			SceneManager.LoadScene("cw_peanutboss");
 			Host.Frame();
 			Game.Master.SpawnPlayer();
-			BeatNutBoss();
+			Assert.Equal("Spoopy", BeatNutBoss());
 			Assert.Equal(new[] { GameMaster.PlayerCharacters.Billy, GameMaster.PlayerCharacters.Spoopy }, unlocked);
 			Assert.True(Game.Master.IsCharacterUnlocked(GameMaster.PlayerCharacters.Spoopy));
 			Assert.Empty(Host.Exceptions);
@@ -63,8 +73,6 @@ namespace RogueAdventure.Tests
 		public void TheBossExitEntersTheOutroOnce()
 		{
 			Lair.Enter("cw_peanutboss");
-			// The outro is the run's scene: a blank one stands in, so that only its entry is seen here.
-			Host.RegisterScene("home_inside_outro", () => { });
 			var scenes = new List<string>();
 			GameMaster.OnGameSceneChanged += scenes.Add;
 			BeatNutBoss();
