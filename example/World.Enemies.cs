@@ -359,14 +359,10 @@ namespace RogueAdventure.Example
 			door.enterIndicatorColor = Color.white;
 		}
 
-		// The camera rig the bosses' intros play on, with the shake they call.
+		// The camera rig the bosses' intros play on.
 		static Animator CameraRig()
 		{
-			var rig = Add<Animator>("CameraRig", null, new Vector3(0, 20, -10));
-			var shake = rig.gameObject.AddComponent<CameraShake>();
-			shake.objectToShake = rig.transform;
-			shake.shakeLerpSpeed = 20f;
-			return rig;
+			return Add<Animator>("CameraRig", null, new Vector3(0, 20, -10));
 		}
 
 		// A boss body on the Enemy layer with its animator and renderer.
