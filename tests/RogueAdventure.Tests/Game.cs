@@ -28,6 +28,9 @@ namespace RogueAdventure.Tests
 			get { return SceneManager.GetActiveScene().name; }
 		}
 
+		// The engine's random numbers start the same in every run, so a test sees the same rolls.
+		public static int Seed = 1;
+
 		// A new program run: fresh engine and statics, the given (or a new) save folder, "init" loaded.
 		public static void Boot(string saveFolder = null)
 		{
@@ -42,6 +45,7 @@ namespace RogueAdventure.Tests
 					}
 				}
 			}
+			UnityEngine.Random.InitState(Seed);
 			World.Setup();
 			SceneManager.LoadScene("init");
 			Host.Frames(5);
