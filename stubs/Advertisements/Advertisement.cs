@@ -23,7 +23,6 @@ namespace UnityEngine.Advertisements
 	{
 		public static bool Ready = true;
 		public static ShowResult NextResult = ShowResult.Finished;
-		public static int ShowCount;
 
 		public static bool IsReady(string placementId)
 		{
@@ -32,7 +31,6 @@ namespace UnityEngine.Advertisements
 
 		public static void Show(string placementId, ShowOptions options)
 		{
-			ShowCount++;
 			options?.resultCallback?.Invoke(Ready ? NextResult : ShowResult.Failed);
 		}
 
@@ -40,7 +38,6 @@ namespace UnityEngine.Advertisements
 		{
 			Ready = true;
 			NextResult = ShowResult.Finished;
-			ShowCount = 0;
 		}
 	}
 }

@@ -52,9 +52,6 @@ namespace Poly2Tri
 
     public interface ITriangulatable
     {
-        IList<TriangulationPoint> Points { get; }
-
-        IList<DelaunayTriangle> Triangles { get; }
     }
 
     public class Polygon : ITriangulatable
@@ -105,10 +102,6 @@ namespace Poly2Tri
     public class PolygonSet
     {
         private readonly List<Polygon> _polygons = new List<Polygon>();
-
-        public PolygonSet()
-        {
-        }
 
         public PolygonSet(Polygon polygon)
         {

@@ -4,8 +4,8 @@
  * The controller's buttons are named after the actions and its axes 0 and 1 feed the actions
  * "MoveHorizontal" and "MoveVertical". Once a frame (ReInput.Update, called by the frame loop) the
  * controller's values are latched into the actions, so GetButtonDown is true only on the frame a
- * button went down and GetButtonUp only on the frame it went up, and the input event delegates
- * registered for those changes are raised.
+ * button went down, and the input event delegates registered for an action are raised on the frame
+ * its button went up (ButtonJustReleased, the only event type).
  */
 using System;
 using System.Collections.Generic;
@@ -20,26 +20,18 @@ namespace Rewired
 
 	public enum InputActionEventType
 	{
-		Update,
-		ButtonPressed,
-		ButtonJustPressed,
 		ButtonJustReleased
 	}
 
 	public struct InputActionEventData
 	{
-		public int playerId { get; internal set; }
-		public int actionId { get; internal set; }
-		public string actionName { get; internal set; }
-		public InputActionEventType eventType { get; internal set; }
-		public UpdateLoopType updateLoop { get; internal set; }
 	}
 
 	public static class ReInput
 	{
-		public const string TouchControllerTag = "touchi";
-		public const string HorizontalAction = "MoveHorizontal";
-		public const string VerticalAction = "MoveVertical";
+		private const string TouchControllerTag = "touchi";
+		internal const string HorizontalAction = "MoveHorizontal";
+		internal const string VerticalAction = "MoveVertical";
 
 		// Null until the host has configured the input; then it holds player 0.
 		public static PlayerHelper players { get; private set; }
@@ -129,8 +121,8 @@ namespace Rewired
 	{
 		private readonly List<InputAction> m_Actions;
 		private readonly CustomController m_Controller;
-		private readonly List<(Action<InputActionEventData> callback, UpdateLoopType loop, InputActionEventType type, int actionId)> m_Delegates =
-			new List<(Action<InputActionEventData>, UpdateLoopType, InputActionEventType, int)>();
+		private readonly List<(Action<InputActionEventData> callback, int actionId)> m_Delegates =
+			new List<(Action<InputActionEventData>, int)>();
 
 		internal Player(int id, List<InputAction> actions, CustomController controller)
 		{
@@ -156,23 +148,18 @@ namespace Rewired
 			return action != null && action.m_Value && !action.m_Previous;
 		}
 
-		public bool GetButtonUp(string actionName)
-		{
-			InputAction action = Find(actionName);
-			return action != null && !action.m_Value && action.m_Previous;
-		}
-
 		public float GetAxisRaw(string actionName)
 		{
 			InputAction action = Find(actionName);
 			return action == null ? 0f : action.m_Axis;
 		}
 
+		// The only event type is ButtonJustReleased.
 		public void AddInputEventDelegate(Action<InputActionEventData> callback, UpdateLoopType updateLoop, InputActionEventType eventType, int actionId)
 		{
 			if (callback != null)
 			{
-				m_Delegates.Add((callback, updateLoop, eventType, actionId));
+				m_Delegates.Add((callback, actionId));
 			}
 		}
 
@@ -230,43 +217,18 @@ namespace Rewired
 						action = a;
 					}
 				}
-				if (action == null || !Happened(action, d.type))
+				if (action == null || action.m_Value || !action.m_Previous)
 				{
 					continue;
 				}
-				var data = new InputActionEventData
-				{
-					playerId = id,
-					actionId = action.id,
-					actionName = action.name,
-					eventType = d.type,
-					updateLoop = d.loop
-				};
 				try
 				{
-					d.callback(data);
+					d.callback(new InputActionEventData());
 				}
 				catch (Exception e)
 				{
 					Host.Report(e);
 				}
-			}
-		}
-
-		private static bool Happened(InputAction action, InputActionEventType type)
-		{
-			switch (type)
-			{
-				case InputActionEventType.Update:
-					return true;
-				case InputActionEventType.ButtonPressed:
-					return action.m_Value;
-				case InputActionEventType.ButtonJustPressed:
-					return action.m_Value && !action.m_Previous;
-				case InputActionEventType.ButtonJustReleased:
-					return !action.m_Value && action.m_Previous;
-				default:
-					return false;
 			}
 		}
 

@@ -3,10 +3,10 @@
  * stand-in, not the engine): Renderer, MeshRenderer, LineRenderer, Material, Texture, Sprite,
  * Camera, Canvas, RenderSettings, QualitySettings, Screen, Application, PlayerPrefs, Input,
  * AudioSource, AudioClip, AudioListener, AudioMixer, Animator, StateMachineBehaviour,
- * ParticleSystem and Gizmos. They hold their state so the code can read back what it set; nothing
- * is drawn or heard. A component's configuration lives in public or [SerializeField] fields so
- * Instantiate copies it; what it is doing right now (playing, the animation's time, the triggers
- * it was given) starts afresh in a copy, as in Unity.
+ * ParticleSystem and Gizmos. They hold the state that the code reads back; nothing is drawn or
+ * heard. A component's configuration lives in public or [SerializeField] fields so Instantiate
+ * copies it; what it is doing right now (playing, the animation's time, the triggers it was
+ * given) starts afresh in a copy, as in Unity.
  */
 using System;
 using System.Collections.Generic;
@@ -101,53 +101,22 @@ namespace UnityEngine
 	{
 	}
 
+	// Nothing reads a line back, so its width and points are not kept.
 	public class LineRenderer : Renderer
 	{
-		[SerializeField]
-		private float m_StartWidth = 1f;
-		[SerializeField]
-		private float m_EndWidth = 1f;
-		[SerializeField]
-		private Vector3[] m_Positions = new Vector3[0];
-
-		public float startWidth
-		{
-			get { return m_StartWidth; }
-		}
-
-		public float endWidth
-		{
-			get { return m_EndWidth; }
-		}
-
-		public int positionCount
-		{
-			get { return m_Positions.Length; }
-		}
-
 		public void SetWidth(float start, float end)
 		{
-			m_StartWidth = start;
-			m_EndWidth = end;
 		}
 
 		public void SetPositions(Vector3[] positions)
 		{
-			m_Positions = (Vector3[])positions.Clone();
-		}
-
-		public Vector3 GetPosition(int index)
-		{
-			return m_Positions[index];
 		}
 	}
 
 	public enum DepthTextureMode
 	{
 		None = 0,
-		Depth = 1,
-		DepthNormals = 2,
-		MotionVectors = 4
+		Depth = 1
 	}
 
 	public class Camera : Behaviour
@@ -268,7 +237,6 @@ namespace UnityEngine
 		public static bool fullScreen
 		{
 			get { return s_FullScreen; }
-			set { s_FullScreen = value; }
 		}
 
 		public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate)
@@ -288,9 +256,6 @@ namespace UnityEngine
 	{
 		public static int targetFrameRate = -1;
 
-		// Set by Quit for the host to see; the program is not ended.
-		public static bool QuitRequested;
-
 		// Where FileHelper keeps its files; the host may point it elsewhere.
 		public static string persistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "RogueAdventure");
 
@@ -299,15 +264,15 @@ namespace UnityEngine
 			Console.WriteLine("OpenURL: " + url);
 		}
 
+		// The program is not ended.
 		public static void Quit()
 		{
-			QuitRequested = true;
+			Console.WriteLine("Quit");
 		}
 
 		internal static void ResetState()
 		{
 			targetFrameRate = -1;
-			QuitRequested = false;
 		}
 	}
 
@@ -516,15 +481,13 @@ namespace UnityEngine
 		private float m_Speed = 1f;
 		[SerializeField]
 		private List<StateBinding> m_Bindings = new List<StateBinding>();
-		private readonly Dictionary<string, float> m_Floats = new Dictionary<string, float>();
 		private string m_State = string.Empty;
 		private float m_StateTime = float.PositiveInfinity;
 		private bool m_EnterPending;
 
-		// Host side: every trigger set, in order, the last one and the time it was set.
+		// Host side: every trigger set, in order, and the last one.
 		public readonly List<string> Triggers = new List<string>();
 		public string LastTrigger { get; private set; }
-		public float LastTriggerTime { get; private set; }
 
 		public Animator()
 		{
@@ -550,20 +513,14 @@ namespace UnityEngine
 		{
 			Triggers.Add(name);
 			LastTrigger = name;
-			LastTriggerTime = Time.time;
 			m_State = name;
 			m_StateTime = 0f;
 			m_EnterPending = true;
 		}
 
+		// Nothing reads the parameters back, so they are not kept.
 		public void SetFloat(string name, float value)
 		{
-			m_Floats[name] = value;
-		}
-
-		public float GetFloat(string name)
-		{
-			return m_Floats.TryGetValue(name, out float value) ? value : 0f;
 		}
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
@@ -662,9 +619,8 @@ namespace UnityEngine
 		private bool m_Playing;
 		private float m_PlayStart;
 
-		// Host side: how many particles Emit was asked for, and how many times Play was called.
+		// Host side: how many particles Emit was asked for.
 		public int EmittedCount { get; private set; }
-		public int PlayCount { get; private set; }
 
 		public bool isPlaying
 		{
@@ -680,7 +636,6 @@ namespace UnityEngine
 		{
 			m_Playing = true;
 			m_PlayStart = Time.time;
-			PlayCount++;
 		}
 	}
 

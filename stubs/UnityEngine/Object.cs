@@ -38,11 +38,6 @@ namespace UnityEngine
 			return !(a == b);
 		}
 
-		public static implicit operator bool(Object o)
-		{
-			return !(o is null) && !o.m_Destroyed;
-		}
-
 		public override bool Equals(object other)
 		{
 			return other is Object o ? this == o : other == null && m_Destroyed;
@@ -141,7 +136,6 @@ namespace UnityEngine
 		internal bool m_ActiveSelf = true;
 		internal bool m_IsPrefab;
 		internal bool m_DontDestroy;
-		internal string m_Scene;
 		private string m_Tag = "Untagged";
 
 		public int layer;
@@ -153,19 +147,10 @@ namespace UnityEngine
 		public GameObject(string name)
 		{
 			this.name = name;
-			m_Scene = Host.SceneForNewObjects;
 			m_Transform = new Transform();
 			m_Transform.m_GameObject = this;
 			m_Components.Add(m_Transform);
 			Host.Register(this);
-		}
-
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components)
-			{
-				AddComponent(t);
-			}
 		}
 
 		public Transform transform
@@ -324,7 +309,6 @@ namespace UnityEngine
 		public string tag
 		{
 			get { return m_GameObject.tag; }
-			set { m_GameObject.tag = value; }
 		}
 
 		public T GetComponent<T>()
@@ -408,7 +392,6 @@ namespace UnityEngine
 		public Transform parent
 		{
 			get { return m_Parent; }
-			set { SetParent(value); }
 		}
 
 		public Transform root

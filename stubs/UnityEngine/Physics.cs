@@ -16,10 +16,7 @@ namespace UnityEngine
 {
 	public enum ForceMode
 	{
-		Force,
-		Acceleration,
-		Impulse,
-		VelocityChange
+		Impulse
 	}
 
 	public class Collider : Component
@@ -171,8 +168,6 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		[SerializeField]
-		private float m_Mass = 1f;
-		[SerializeField]
 		private bool m_UseGravity = true;
 		[SerializeField]
 		private bool m_IsKinematic;
@@ -182,12 +177,6 @@ namespace UnityEngine
 		{
 			get { return m_Velocity; }
 			set { m_Velocity = value; }
-		}
-
-		public float mass
-		{
-			get { return m_Mass; }
-			set { m_Mass = value; }
 		}
 
 		public bool useGravity
@@ -203,57 +192,21 @@ namespace UnityEngine
 			set { m_IsKinematic = value; }
 		}
 
-		public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+		// An impulse on a body of mass 1.
+		public void AddForce(Vector3 force, ForceMode mode)
 		{
-			float mass = m_Mass > 0f ? m_Mass : 1f;
-			switch (mode)
-			{
-				case ForceMode.Force:
-					m_Velocity += force / mass * Time.deltaTime;
-					break;
-				case ForceMode.Acceleration:
-					m_Velocity += force * Time.deltaTime;
-					break;
-				case ForceMode.Impulse:
-					m_Velocity += force / mass;
-					break;
-				case ForceMode.VelocityChange:
-					m_Velocity += force;
-					break;
-			}
+			m_Velocity += force;
 		}
 	}
 
 	public class Collision
 	{
-		private readonly Collider m_Collider;
-
-		internal Collision(Collider other)
-		{
-			m_Collider = other;
-		}
-
-		public Collider collider
-		{
-			get { return m_Collider; }
-		}
-
-		public GameObject gameObject
-		{
-			get { return m_Collider.gameObject; }
-		}
-
-		public Transform transform
-		{
-			get { return m_Collider.transform; }
-		}
 	}
 
 	public struct RaycastHit
 	{
 		internal Collider m_Collider;
 		internal Vector3 m_Point;
-		internal float m_Distance;
 
 		public Collider collider
 		{
@@ -263,11 +216,6 @@ namespace UnityEngine
 		public Vector3 point
 		{
 			get { return m_Point; }
-		}
-
-		public float distance
-		{
-			get { return m_Distance; }
 		}
 
 		// The Transform of the Rigidbody the collider is attached to, or else of the collider.
@@ -523,8 +471,8 @@ namespace UnityEngine
 			{
 				if (!previousContacts.Contains(pair))
 				{
-					Notify(pair.m_A, "OnCollisionEnter", new Collision(pair.m_B));
-					Notify(pair.m_B, "OnCollisionEnter", new Collision(pair.m_A));
+					Notify(pair.m_A, "OnCollisionEnter", new Collision());
+					Notify(pair.m_B, "OnCollisionEnter", new Collision());
 				}
 			}
 		}
@@ -791,7 +739,6 @@ namespace UnityEngine
 					best = t;
 					found = true;
 					hitInfo.m_Collider = c;
-					hitInfo.m_Distance = t;
 					hitInfo.m_Point = radius > 0f ? shape.ClosestPoint(at) : at;
 				}
 			}

@@ -52,18 +52,6 @@ namespace UnityEngine.Events
 			m_Targets.Add(call.Target as Object);
 		}
 
-		protected void RemoveCall(Delegate call)
-		{
-			for (int i = m_Calls.Count - 1; i >= m_PersistentCount; i--)
-			{
-				if (Resolve(i).Equals(call))
-				{
-					m_Calls.RemoveAt(i);
-					m_Targets.RemoveAt(i);
-				}
-			}
-		}
-
 		// The listeners as they are when the event is raised; ones added or removed meanwhile
 		// count from the next time.
 		protected Delegate[] Calls()
@@ -96,11 +84,6 @@ namespace UnityEngine.Events
 			AddCall(call);
 		}
 
-		public void RemoveListener(UnityAction call)
-		{
-			RemoveCall(call);
-		}
-
 		public void Invoke()
 		{
 			foreach (Delegate call in Calls())
@@ -116,11 +99,6 @@ namespace UnityEngine.Events
 		public void AddListener(UnityAction<T0> call)
 		{
 			AddCall(call);
-		}
-
-		public void RemoveListener(UnityAction<T0> call)
-		{
-			RemoveCall(call);
 		}
 
 		public void Invoke(T0 arg0)
@@ -161,21 +139,12 @@ namespace UnityEngine.EventSystems
 
 	public interface ICancelHandler : IEventSystemHandler
 	{
-		void OnCancel(BaseEventData eventData);
 	}
 
 	public class BaseEventData
 	{
-		private readonly EventSystem m_EventSystem;
-
 		public BaseEventData(EventSystem eventSystem)
 		{
-			m_EventSystem = eventSystem;
-		}
-
-		public GameObject selectedObject
-		{
-			get { return m_EventSystem == null ? null : m_EventSystem.currentSelectedGameObject; }
 		}
 	}
 
@@ -201,12 +170,6 @@ namespace UnityEngine.EventSystems
 		public static EventSystem current
 		{
 			get { return s_Current; }
-			set { s_Current = value; }
-		}
-
-		public GameObject currentSelectedGameObject
-		{
-			get { return m_CurrentSelected; }
 		}
 
 		// Selects the object and tells its enabled ISelectHandler components (OnSelect).
@@ -330,7 +293,6 @@ namespace UnityEngine.UI
 		public ButtonClickedEvent onClick
 		{
 			get { return m_OnClick; }
-			set { m_OnClick = value; }
 		}
 	}
 
@@ -342,8 +304,6 @@ namespace UnityEngine.UI
 		}
 
 		[SerializeField]
-		private float m_MinValue;
-		[SerializeField]
 		private float m_MaxValue = 1f;
 		[SerializeField]
 		private bool m_WholeNumbers;
@@ -351,16 +311,6 @@ namespace UnityEngine.UI
 		private float m_Value;
 		[SerializeField]
 		private SliderEvent m_OnValueChanged = new SliderEvent();
-
-		public float minValue
-		{
-			get { return m_MinValue; }
-			set
-			{
-				m_MinValue = value;
-				Set(m_Value);
-			}
-		}
 
 		public float maxValue
 		{
@@ -382,7 +332,7 @@ namespace UnityEngine.UI
 			}
 		}
 
-		// Kept within minValue..maxValue and rounded when wholeNumbers; onValueChanged is raised
+		// Kept within 0..maxValue and rounded when wholeNumbers; onValueChanged is raised
 		// with the new value whenever it changes, also when a new range or rounding changes it.
 		public float value
 		{
@@ -393,15 +343,14 @@ namespace UnityEngine.UI
 		public SliderEvent onValueChanged
 		{
 			get { return m_OnValueChanged; }
-			set { m_OnValueChanged = value; }
 		}
 
 		private void Set(float input)
 		{
 			float newValue = input;
-			if (newValue < m_MinValue)
+			if (newValue < 0f)
 			{
-				newValue = m_MinValue;
+				newValue = 0f;
 			}
 			if (newValue > m_MaxValue)
 			{
