@@ -3,7 +3,7 @@
  * (contact damage, the turret's, porcupine's and turkey's shots, the flower's seeds, the slimey's
  * drop), health, hit effects and a weighted drop; a fracturing crate; the traps (thorns, pollen,
  * slime, the nut boss's peanut bomb, a wisp) and the pollenator's roots. The levels: "level_zoo"
- * (every kind, ObjectiveClearAlive, then a Door), "level_pollenator" (PollenatorAI with its stalks
+ * (every kind, ObjectiveClearAlive, then a Door), "cw_flowerboss" (PollenatorAI with its stalks
  * and roots, then a Door) and "cw_peanutboss" (NutBoss, then BossCompletedTrigger). What the
  * animations and the inspector do in the original - clip events, the bomb's fall, the stalks'
  * swing - the small components at the end do here.
@@ -401,7 +401,7 @@ namespace RogueAdventure.Example
 				ExitDoor(LevelObjective<ObjectiveClearAlive>());
 			});
 
-			Host.RegisterScene("level_pollenator", () =>
+			Host.RegisterScene("cw_flowerboss", () =>
 			{
 				Arena();
 				Animator rig = CameraRig();

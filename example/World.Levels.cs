@@ -14,7 +14,7 @@ namespace RogueAdventure.Example
 				new WorldTier { levels = new List<string> { "level_waves" } },
 				new WorldTier { levels = new List<string> { "level_alive", "level_area" } },
 				new WorldTier { levels = new List<string> { "level_zoo" } },
-				new WorldTier { levels = new List<string> { "level_pollenator" } },
+				new WorldTier { levels = new List<string> { "cw_flowerboss" } },
 				new WorldTier { levels = new List<string> { "cw_peanutboss" } }
 			};
 		}

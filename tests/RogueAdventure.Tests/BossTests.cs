@@ -101,7 +101,7 @@ namespace RogueAdventure.Tests
 		[Fact]
 		public void ThePollenatorDiesWhenItsHealthIsGoneAndItsStalksWithIt()
 		{
-			Lair.Enter("level_pollenator");
+			Lair.Enter("cw_flowerboss");
 			var pollenator = Object.FindObjectOfType<PollenatorHealth>();
 			var stalks = Object.FindObjectsOfType<PollenatorStalkHealth>();
 			Assert.Equal(320, pollenator.CurrentHealth);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using RogueAdventure.Example;
 using UnityEngine;
@@ -85,19 +86,30 @@ namespace RogueAdventure.Tests
 			Assert.True(Game.Master.CurrentPlayer != null);
 		}
 
-		// The touch canvas hides in menu scenes and shows in play; the music fades in a clip in play
-		// and stops in the outro.
+		// The touch canvas hides in the store and shows in a level; the music fades in a clip in
+		// play, changes to the miniboss's on its level and stops in the outro.
 		[Fact]
 		public void TheTouchCanvasAndTheMusicFollowTheScene()
 		{
 			Game.Boot();
 			Canvas touch = UnityEngine.Object.FindObjectOfType<BobMobileCanvas>().m_Canvas;
 			AudioSource music = Game.Master.GetComponent<AudioSource>();
-			Assert.True(touch.enabled);
+			GameMusic clips = Game.Master.GetComponent<GameMusic>();
 			Host.Seconds(2.5f);
-			Assert.Contains(music.clip, Game.Master.GetComponent<GameMusic>().gameMusic);
+			Assert.True(touch.enabled);
+			Assert.Contains(music.clip, clips.gameMusic);
 			Assert.True(music.isPlaying);
 			Assert.Equal(1f, music.volume);
+
+			Game.Master.EnterStore();
+			Host.Frames(3);
+			Assert.Equal("store", Game.Scene);
+			Assert.False(touch.enabled);
+			Game.Master.tiers[0].levels = new List<string> { "cw_flowerboss" };
+			Game.Master.PlayNextLevel();
+			Host.Seconds(4.5f);
+			Assert.True(touch.enabled);
+			Assert.Contains(music.clip, clips.minibossMusic);
 
 			Game.Master.EnterOutro();
 			Host.Frames(3);
