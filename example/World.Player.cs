@@ -181,9 +181,27 @@ namespace RogueAdventure.Example
 		// Every card component, with the prefabs each card drops.
 		static void AddCards(GameObject root)
 		{
+			root.AddComponent<PlayerCard_Antibiotics>();
+			root.AddComponent<PlayerCard_Antidepressant>();
+			root.AddComponent<PlayerCard_Apple>();
+			root.AddComponent<PlayerCard_Backpack>();
+			root.AddComponent<PlayerCard_Binoculars>();
+			root.AddComponent<PlayerCard_BlackDuck>();
+			root.AddComponent<PlayerCard_Blanket>();
+			root.AddComponent<PlayerCard_Blunderbuss>();
+			root.AddComponent<PlayerCard_BottleRockets>();
+			root.AddComponent<PlayerCard_CaffeineOverdose>();
+			root.AddComponent<PlayerCard_Candybar>();
+			root.AddComponent<PlayerCard_Clip>();
+			root.AddComponent<PlayerCard_DeterminedChili>();
+			root.AddComponent<PlayerCard_Diary>();
+			root.AddComponent<PlayerCard_EnergyDrink>();
+			root.AddComponent<PlayerCard_EpicLiquid>();
+			root.AddComponent<PlayerCard_ExperimentalPill>();
 			root.AddComponent<PlayerCard_ExplosiveRage>();
 			root.AddComponent<PlayerCard_FaceMask>();
 			root.AddComponent<PlayerCard_FruitBasket>().experienceOrbDropper = ExperienceOrbDropperPrefab;
+			root.AddComponent<PlayerCard_Greed>();
 			root.AddComponent<PlayerCard_Grudge>();
 			root.AddComponent<PlayerCard_Hamburger>();
 			root.AddComponent<PlayerCard_HappyTimes>();
@@ -214,6 +232,7 @@ namespace RogueAdventure.Example
 			root.AddComponent<PlayerCard_SecretRecipe>();
 			root.AddComponent<PlayerCard_SideEffect>().angleToShootProjectiles = 90f;
 			root.AddComponent<PlayerCard_SlugOfFury>();
+			root.AddComponent<PlayerCard_Sticker>();
 			root.AddComponent<PlayerCard_Surgery>();
 			root.AddComponent<PlayerCard_SweetPoison>();
 			root.AddComponent<PlayerCard_ToyHammer>();

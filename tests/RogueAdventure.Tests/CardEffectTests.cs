@@ -1,5 +1,7 @@
+using System.Collections.Generic;
 using System.Linq;
 using RogueAdventure.Cards;
+using RogueAdventure.Enemies;
 using UnityEngine;
 using Xunit;
 
@@ -62,6 +64,66 @@ namespace RogueAdventure.Tests
 			Assert.Equal(1, Game.Master.CurrentSessionAttributes.CurrentHealth);
 			Assert.Equal(2f, Game.Master.CurrentSessionAttributes.DamageMultiplier);
 			Assert.Empty(Host.Exceptions);
+		}
+
+		// Antibiotics bought before a level gives its 2 health when the player spawns there, once a run.
+		[Fact]
+		public void AntibioticsActiveAtSpawnAddsHealthOnce()
+		{
+			Game.Boot();
+			Game.Master.EnterStore();
+			Host.Frames(3);
+			Activate(Card.CardType.Antibiotics);
+			Game.Master.PlayNextLevel();
+			Host.Frames(3);
+			Assert.Equal(5, Game.Master.CurrentSessionAttributes.CurrentHealth);
+
+			Respawn();
+			Assert.Equal(5, Game.Master.CurrentSessionAttributes.CurrentHealth);
+		}
+
+		// When a level's objective completes, Antidepressant gives 1 health and Apple doubles the
+		// vaccine collected since the level began.
+		[Fact]
+		public void AntidepressantAndAppleRewardACompletedLevel()
+		{
+			Game.Boot();
+			Activate(Card.CardType.Antidepressant);
+			Activate(Card.CardType.Apple);
+			SessionAttributes session = Game.Master.CurrentSessionAttributes;
+			session.AddVaccine(20);
+			Game.Master.tiers = new List<WorldTier> { new WorldTier { levels = new List<string> { "level_alive" } } };
+			Game.Master.PlayNextLevel();
+			Host.Frames(3);
+			session.AddVaccine(7);
+			foreach (EnemyHealth enemy in Object.FindObjectsOfType<EnemyHealth>())
+			{
+				enemy.TakeDamage(999, DamageType.Projectile, false);
+			}
+			Host.Frame();
+			Assert.Equal(4, session.CurrentHealth);
+			Assert.Equal(34, session.VaccineCollected);
+			Assert.Empty(Host.Exceptions);
+		}
+
+		// Determined Chili adds 1 damage for 3 s after each kill, one more for each kill meanwhile.
+		[Fact]
+		public void DeterminedChiliAddsDamageForThreeSecondsAfterEachKill()
+		{
+			PlayerTests.AtHome();
+			SessionAttributes session = Game.Master.CurrentSessionAttributes;
+			Activate(Card.CardType.DeterminedChili);
+			CombatTests.Enemy(new Vector3(0, 0, 5)).TakeDamage(9999, DamageType.Projectile, false);
+			Host.Seconds(2);
+			CombatTests.Enemy(new Vector3(0, 0, 5)).TakeDamage(9999, DamageType.Projectile, false);
+			Assert.Equal(10, session.ProjectileDamageMin);
+			Assert.Equal(14, session.ProjectileDamageMax);
+
+			Host.Seconds(1.5f);
+			Assert.Equal(9, session.ProjectileDamageMin);
+			Host.Seconds(2);
+			Assert.Equal(8, session.ProjectileDamageMin);
+			Assert.Equal(12, session.ProjectileDamageMax);
 		}
 
 		// ScatterShot's component adds a shot 45 degrees to each side of every shot.
