@@ -35,7 +35,6 @@ namespace RogueAdventure.Tests
 					Object.Destroy(enemy);
 				}
 			}
-			Object.Destroy(Object.FindObjectOfType<SelfGuidedProjectile>().gameObject);
 			Put(Game.Master.CurrentPlayer, x, z);
 			Host.Frame();
 			return GameObject.Find(name + "(Clone)");

@@ -33,7 +33,8 @@ namespace RogueAdventure.Tests
 			Assert.True(Game.Master.CurrentPlayer != null);
 		}
 
-		// Escape skips the intro to "init" at once, and the timer's own load never follows.
+		// Escape skips the intro to "init" at once, which boots home unpaused, and the timer's own
+		// load never follows.
 		[Fact]
 		public void EscapeSkipsTheIntroToInitOnce()
 		{
@@ -45,6 +46,7 @@ namespace RogueAdventure.Tests
 			Input.SetKey(KeyCode.Escape, false);
 			Host.Frames(3);
 			Assert.Equal("home_inside", Game.Scene);
+			Assert.Equal(1, Time.timeScale);
 			Host.Seconds(6);
 			Assert.Equal("home_inside", Game.Scene);
 		}
