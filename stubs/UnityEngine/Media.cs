@@ -10,6 +10,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 
 namespace UnityEngine
@@ -276,9 +277,33 @@ namespace UnityEngine
 		}
 	}
 
+	// Kept in a plain file under Application.persistentDataPath, one "key<TAB>int|float<TAB>value"
+	// line each: read at first use, written whenever a value is set.
 	public static class PlayerPrefs
 	{
-		private static readonly Dictionary<string, object> s_Values = new Dictionary<string, object>();
+		private static Dictionary<string, object> s_Values;
+
+		private static string FilePath
+		{
+			get { return Path.Combine(Application.persistentDataPath, "playerprefs.txt"); }
+		}
+
+		private static Dictionary<string, object> Values
+		{
+			get
+			{
+				if (s_Values == null)
+				{
+					s_Values = new Dictionary<string, object>();
+					foreach (string line in File.Exists(FilePath) ? File.ReadAllLines(FilePath) : new string[0])
+					{
+						string[] parts = line.Split('\t');
+						s_Values[parts[0]] = parts[1] == "int" ? (object)int.Parse(parts[2], CultureInfo.InvariantCulture) : float.Parse(parts[2], CultureInfo.InvariantCulture);
+					}
+				}
+				return s_Values;
+			}
+		}
 
 		public static int GetInt(string key)
 		{
@@ -287,7 +312,7 @@ namespace UnityEngine
 
 		public static int GetInt(string key, int defaultValue)
 		{
-			return s_Values.TryGetValue(key, out object value) && value is int i ? i : defaultValue;
+			return Values.TryGetValue(key, out object value) && value is int i ? i : defaultValue;
 		}
 
 		public static float GetFloat(string key)
@@ -297,22 +322,35 @@ namespace UnityEngine
 
 		public static float GetFloat(string key, float defaultValue)
 		{
-			return s_Values.TryGetValue(key, out object value) && value is float f ? f : defaultValue;
+			return Values.TryGetValue(key, out object value) && value is float f ? f : defaultValue;
 		}
 
 		public static void SetInt(string key, int value)
 		{
-			s_Values[key] = value;
+			Set(key, value);
 		}
 
 		public static void SetFloat(string key, float value)
 		{
-			s_Values[key] = value;
+			Set(key, value);
 		}
 
+		private static void Set(string key, object value)
+		{
+			Values[key] = value;
+			var lines = new List<string>();
+			foreach (KeyValuePair<string, object> pair in s_Values)
+			{
+				lines.Add(string.Format(CultureInfo.InvariantCulture, "{0}\t{1}\t{2}", pair.Key, pair.Value is int ? "int" : "float", pair.Value));
+			}
+			Directory.CreateDirectory(Application.persistentDataPath);
+			File.WriteAllLines(FilePath, lines);
+		}
+
+		// A fresh engine reads the file again, from wherever persistentDataPath points by then.
 		internal static void ResetState()
 		{
-			s_Values.Clear();
+			s_Values = null;
 		}
 	}
 

@@ -71,6 +71,19 @@ namespace RogueAdventure.Tests
 			Assert.Equal("50", settings.textGameMusicVolume.text);
 		}
 
+		// Settings applied are read back after a restart with the same save folder.
+		[Fact]
+		public void AppliedSettingsSurviveARestart()
+		{
+			Game.Boot();
+			UISettings settings = Open();
+			settings.sliderGameMusicVolume.value = 30;
+			settings.buttonApply.onClick.Invoke();
+
+			Game.Boot(Application.persistentDataPath);
+			Assert.Equal("30", Open().textGameMusicVolume.text);
+		}
+
 		// Screenshake off is stored, raised, and the camera no longer shakes when the player attacks.
 		[Fact]
 		public void ScreenshakeOffStopsTheCameraShakingOnAttack()
