@@ -136,7 +136,11 @@ namespace RogueAdventure.Example
 			{
 				GameObject root = Enemy("Flower", EnemyMovementBehaviour.MovementType.Static, 30);
 				var seed = Add<FlowerSeed>("Seeds", root.transform, new Vector3(0, 1, 0));
-				seed.gameObject.AddComponent<ParticleSystem>();
+				// Seeds are thrown up and ahead and land on the floor about 2.3 units in front.
+				seed.transform.localRotation = Quaternion.Euler(-45, 0, 0);
+				var particles = seed.gameObject.AddComponent<ParticleSystem>();
+				particles.startSpeed = 4f;
+				particles.gravityModifier = 1f;
 				seed.collisionObject = PollenPrefab;
 				seed.destroyTime = 5f;
 				var flower = root.AddComponent<FlowerAttack>();

@@ -641,7 +641,7 @@ namespace UnityEngine
 
 	public struct ParticleCollisionEvent
 	{
-		private Vector3 m_Intersection;
+		internal Vector3 m_Intersection;
 
 		public Vector3 intersection
 		{
@@ -649,13 +649,33 @@ namespace UnityEngine
 		}
 	}
 
+	// Each emitted particle leaves the system's position along its forward at startSpeed, falls with
+	// gravityModifier times the world's gravity and moves every frame until a line from where it was
+	// to where it goes meets a collider that is no trigger: then the system's object gets
+	// OnParticleCollision(that collider's object) and the particle is gone.
 	public class ParticleSystem : Component
 	{
+		private static bool s_Hooked;
+
 		// Seconds a Play lasts.
 		public float duration = 1f;
+		public float startSpeed = 5f;
+		public float gravityModifier;
 
 		private bool m_Playing;
 		private float m_PlayStart;
+		private readonly List<(Vector3 position, Vector3 velocity)> m_Particles = new List<(Vector3, Vector3)>();
+		// The collision being reported to OnParticleCollision, for GetCollisionEvents.
+		internal readonly List<ParticleCollisionEvent> m_Collisions = new List<ParticleCollisionEvent>();
+
+		public ParticleSystem()
+		{
+			if (!s_Hooked)
+			{
+				s_Hooked = true;
+				Host.BeforeUpdate += Tick;
+			}
+		}
 
 		// Host side: how many particles Emit was asked for.
 		public int EmittedCount { get; private set; }
@@ -668,6 +688,10 @@ namespace UnityEngine
 		public void Emit(int count)
 		{
 			EmittedCount += count;
+			for (int i = 0; i < count; i++)
+			{
+				m_Particles.Add((transform.position, transform.forward * startSpeed));
+			}
 		}
 
 		public void Play()
@@ -675,15 +699,55 @@ namespace UnityEngine
 			m_Playing = true;
 			m_PlayStart = Time.time;
 		}
+
+		private static void Tick()
+		{
+			foreach (GameObject go in Host.LiveObjects())
+			{
+				foreach (Component c in go.m_Components.ToArray())
+				{
+					if (c is ParticleSystem system && !c.m_Destroyed && go.activeInHierarchy)
+					{
+						system.Step();
+					}
+				}
+			}
+		}
+
+		private void Step()
+		{
+			foreach (var particle in m_Particles.ToArray())
+			{
+				m_Particles.Remove(particle);
+				Vector3 velocity = particle.velocity + new Vector3(0f, -9.81f, 0f) * gravityModifier * Time.deltaTime;
+				Vector3 from = particle.position;
+				Vector3 to = from + velocity * Time.deltaTime;
+				RaycastHit hit;
+				// A cast that starts inside a collider does not meet it, so a trigger is passed by
+				// casting again from just inside it.
+				while (Physics.Linecast(from, to, out hit, ~0) && hit.collider.isTrigger)
+				{
+					from = hit.point + velocity.normalized * 0.001f;
+				}
+				if (hit.collider is null)
+				{
+					m_Particles.Add((to, velocity));
+					continue;
+				}
+				m_Collisions.Add(new ParticleCollisionEvent { m_Intersection = hit.point });
+				Host.SendToObject(gameObject, "OnParticleCollision", hit.collider.gameObject);
+				m_Collisions.Clear();
+			}
+		}
 	}
 
 	public static class ParticlePhysicsExtensions
 	{
-		// No particles are simulated, so there are never any collisions to report.
 		public static int GetCollisionEvents(this ParticleSystem ps, GameObject go, List<ParticleCollisionEvent> collisionEvents)
 		{
 			collisionEvents.Clear();
-			return 0;
+			collisionEvents.AddRange(ps.m_Collisions);
+			return collisionEvents.Count;
 		}
 	}
 

@@ -409,8 +409,8 @@ namespace RogueAdventure.Tests
 			Assert.True(Lair.Mover(slimey).IsMoving());
 		}
 
-		// The flower attacks when the player comes within its radius and sows its seeds, once until the
-		// player has left and come back.
+		// The flower attacks when the player comes within its radius and sows its seeds, which lay
+		// pollen where they land near it, once until the player has left and come back.
 		[Fact]
 		public void TheFlowerSowsWhenThePlayerComesNear()
 		{
@@ -424,6 +424,7 @@ namespace RogueAdventure.Tests
 			Lair.Put(Game.Master.CurrentPlayer, 9, 8);
 			Host.Seconds(1);
 			Assert.Single(flower.GetComponent<Animator>().Triggers);
+			Assert.Equal(3, Object.FindObjectsOfType<DisorientPlayerTrigger>().Count(p => Vector3.Distance(p.transform.position, flower.transform.position) < 3));
 			Lair.Put(Game.Master.CurrentPlayer, 8, 0);
 			Host.Frames(2);
 			Lair.Put(Game.Master.CurrentPlayer, 8, 8);
