@@ -48,7 +48,7 @@ namespace RogueAdventure.Example
 				{
 					Run(words);
 				}
-				catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is NullReferenceException)
+				catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
 				{
 					Console.WriteLine("Usage: press ACTION | hold ACTION FRAMES | move X Y FRAMES | click NAME | slide NAME VALUE | drag X Y FRAMES | tap NAME | escape | wait FRAMES | quit");
 				}
@@ -83,26 +83,40 @@ namespace RogueAdventure.Example
 						Console.WriteLine("No button to click: " + words[1]);
 						break;
 					}
-					button.onClick.Invoke();
+					Call(button.onClick.Invoke);
 					Host.Frame();
 					break;
 				case "slide":
-					GameObject.Find(words[1]).GetComponent<Slider>().value = float.Parse(words[2], CultureInfo.InvariantCulture);
+					float value = float.Parse(words[2], CultureInfo.InvariantCulture);
+					Slider slider = Find<Slider>(words[1]);
+					if (slider != null)
+					{
+						Call(() => slider.value = value);
+					}
 					break;
 				case "drag":
-					var joystick = GameObject.Find("Joystick").GetComponent<BobMobileJoystick>();
 					var pointer = new PointerEventData(EventSystem.current);
 					pointer.position = World.JoystickRest + new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), 0);
-					joystick.OnDrag(pointer);
-					Host.Frames(Number(words[3]));
-					joystick.OnPointerUp(pointer);
+					int frames = Number(words[3]);
+					var joystick = Find<BobMobileJoystick>("Joystick");
+					if (joystick == null)
+					{
+						break;
+					}
+					Call(() => joystick.OnDrag(pointer));
+					Host.Frames(frames);
+					Call(() => joystick.OnPointerUp(pointer));
 					Host.Frame();
 					break;
 				case "tap":
-					var touch = GameObject.Find(words[1]).GetComponent<BobMobileButton>();
-					touch.SetDownState();
+					var touch = Find<BobMobileButton>(words[1]);
+					if (touch == null)
+					{
+						break;
+					}
+					Call(touch.SetDownState);
 					Host.Frame();
-					touch.SetUpState();
+					Call(touch.SetUpState);
 					Host.Frame();
 					break;
 				case "escape":
@@ -121,6 +135,32 @@ namespace RogueAdventure.Example
 		static int Number(string word)
 		{
 			return int.Parse(word, CultureInfo.InvariantCulture);
+		}
+
+		// The component on the active object of that name, or null once it has said there is none.
+		static T Find<T>(string name) where T : Component
+		{
+			GameObject target = GameObject.Find(name);
+			T found = target == null ? null : target.GetComponent<T>();
+			if (found == null)
+			{
+				Console.WriteLine("No such " + typeof(T).Name + ": " + name);
+			}
+			return found;
+		}
+
+		// Runs the game's handler as the engine's event system does: what it throws goes to the
+		// console and the run goes on.
+		static void Call(Action handler)
+		{
+			try
+			{
+				handler();
+			}
+			catch (Exception e)
+			{
+				Host.Report(e);
+			}
 		}
 
 		public static string Status()
