@@ -10,6 +10,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 
 namespace UnityEngine
@@ -276,9 +277,33 @@ namespace UnityEngine
 		}
 	}
 
+	// Kept in a plain file under Application.persistentDataPath, one "key<TAB>int|float<TAB>value"
+	// line each: read at first use, written whenever a value is set.
 	public static class PlayerPrefs
 	{
-		private static readonly Dictionary<string, object> s_Values = new Dictionary<string, object>();
+		private static Dictionary<string, object> s_Values;
+
+		private static string FilePath
+		{
+			get { return Path.Combine(Application.persistentDataPath, "playerprefs.txt"); }
+		}
+
+		private static Dictionary<string, object> Values
+		{
+			get
+			{
+				if (s_Values == null)
+				{
+					s_Values = new Dictionary<string, object>();
+					foreach (string line in File.Exists(FilePath) ? File.ReadAllLines(FilePath) : new string[0])
+					{
+						string[] parts = line.Split('\t');
+						s_Values[parts[0]] = parts[1] == "int" ? (object)int.Parse(parts[2], CultureInfo.InvariantCulture) : float.Parse(parts[2], CultureInfo.InvariantCulture);
+					}
+				}
+				return s_Values;
+			}
+		}
 
 		public static int GetInt(string key)
 		{
@@ -287,7 +312,7 @@ namespace UnityEngine
 
 		public static int GetInt(string key, int defaultValue)
 		{
-			return s_Values.TryGetValue(key, out object value) && value is int i ? i : defaultValue;
+			return Values.TryGetValue(key, out object value) && value is int i ? i : defaultValue;
 		}
 
 		public static float GetFloat(string key)
@@ -297,22 +322,35 @@ namespace UnityEngine
 
 		public static float GetFloat(string key, float defaultValue)
 		{
-			return s_Values.TryGetValue(key, out object value) && value is float f ? f : defaultValue;
+			return Values.TryGetValue(key, out object value) && value is float f ? f : defaultValue;
 		}
 
 		public static void SetInt(string key, int value)
 		{
-			s_Values[key] = value;
+			Set(key, value);
 		}
 
 		public static void SetFloat(string key, float value)
 		{
-			s_Values[key] = value;
+			Set(key, value);
 		}
 
+		private static void Set(string key, object value)
+		{
+			Values[key] = value;
+			var lines = new List<string>();
+			foreach (KeyValuePair<string, object> pair in s_Values)
+			{
+				lines.Add(string.Format(CultureInfo.InvariantCulture, "{0}\t{1}\t{2}", pair.Key, pair.Value is int ? "int" : "float", pair.Value));
+			}
+			Directory.CreateDirectory(Application.persistentDataPath);
+			File.WriteAllLines(FilePath, lines);
+		}
+
+		// A fresh engine reads the file again, from wherever persistentDataPath points by then.
 		internal static void ResetState()
 		{
-			s_Values.Clear();
+			s_Values = null;
 		}
 	}
 
@@ -603,7 +641,7 @@ namespace UnityEngine
 
 	public struct ParticleCollisionEvent
 	{
-		private Vector3 m_Intersection;
+		internal Vector3 m_Intersection;
 
 		public Vector3 intersection
 		{
@@ -611,13 +649,33 @@ namespace UnityEngine
 		}
 	}
 
+	// Each emitted particle leaves the system's position along its forward at startSpeed, falls with
+	// gravityModifier times the world's gravity and moves every frame until a line from where it was
+	// to where it goes meets a collider that is no trigger: then the system's object gets
+	// OnParticleCollision(that collider's object) and the particle is gone.
 	public class ParticleSystem : Component
 	{
+		private static bool s_Hooked;
+
 		// Seconds a Play lasts.
 		public float duration = 1f;
+		public float startSpeed = 5f;
+		public float gravityModifier;
 
 		private bool m_Playing;
 		private float m_PlayStart;
+		private readonly List<(Vector3 position, Vector3 velocity)> m_Particles = new List<(Vector3, Vector3)>();
+		// The collision being reported to OnParticleCollision, for GetCollisionEvents.
+		internal readonly List<ParticleCollisionEvent> m_Collisions = new List<ParticleCollisionEvent>();
+
+		public ParticleSystem()
+		{
+			if (!s_Hooked)
+			{
+				s_Hooked = true;
+				Host.BeforeUpdate += Tick;
+			}
+		}
 
 		// Host side: how many particles Emit was asked for.
 		public int EmittedCount { get; private set; }
@@ -630,6 +688,10 @@ namespace UnityEngine
 		public void Emit(int count)
 		{
 			EmittedCount += count;
+			for (int i = 0; i < count; i++)
+			{
+				m_Particles.Add((transform.position, transform.forward * startSpeed));
+			}
 		}
 
 		public void Play()
@@ -637,15 +699,55 @@ namespace UnityEngine
 			m_Playing = true;
 			m_PlayStart = Time.time;
 		}
+
+		private static void Tick()
+		{
+			foreach (GameObject go in Host.LiveObjects())
+			{
+				foreach (Component c in go.m_Components.ToArray())
+				{
+					if (c is ParticleSystem system && !c.m_Destroyed && go.activeInHierarchy)
+					{
+						system.Step();
+					}
+				}
+			}
+		}
+
+		private void Step()
+		{
+			foreach (var particle in m_Particles.ToArray())
+			{
+				m_Particles.Remove(particle);
+				Vector3 velocity = particle.velocity + new Vector3(0f, -9.81f, 0f) * gravityModifier * Time.deltaTime;
+				Vector3 from = particle.position;
+				Vector3 to = from + velocity * Time.deltaTime;
+				RaycastHit hit;
+				// A cast that starts inside a collider does not meet it, so a trigger is passed by
+				// casting again from just inside it.
+				while (Physics.Linecast(from, to, out hit, ~0) && hit.collider.isTrigger)
+				{
+					from = hit.point + velocity.normalized * 0.001f;
+				}
+				if (hit.collider is null)
+				{
+					m_Particles.Add((to, velocity));
+					continue;
+				}
+				m_Collisions.Add(new ParticleCollisionEvent { m_Intersection = hit.point });
+				Host.SendToObject(gameObject, "OnParticleCollision", hit.collider.gameObject);
+				m_Collisions.Clear();
+			}
+		}
 	}
 
 	public static class ParticlePhysicsExtensions
 	{
-		// No particles are simulated, so there are never any collisions to report.
 		public static int GetCollisionEvents(this ParticleSystem ps, GameObject go, List<ParticleCollisionEvent> collisionEvents)
 		{
 			collisionEvents.Clear();
-			return 0;
+			collisionEvents.AddRange(ps.m_Collisions);
+			return collisionEvents.Count;
 		}
 	}
 
