@@ -45,7 +45,7 @@ namespace RogueAdventure.Example
 		static partial void CreateEnemyPrefabs()
 		{
 			// The project's layer matrix: the triggers that sense the player let the player's shots through.
-			Physics.IgnoreLayerCollision(LayerMask.NameToLayer("Enemy_CollisionTrigger"), 0);
+			Physics.IgnoreLayerCollision(LayerMask.NameToLayer("Enemy_CollisionTrigger"), LayerMask.NameToLayer("PlayerProjectile"));
 
 			EnemyBulletPrefab = Host.Prefab(BuildEnemyBullet);
 			ThornsPrefab = Host.Prefab(() => Trap<DamagePlayerTrigger>("Thorns", false).gameObject);
@@ -251,6 +251,7 @@ namespace RogueAdventure.Example
 			bullet.projectileDestroyedAudio = new[] { Clip("enemy_bullet_destroyed") };
 			bullet.DestroyEffect = Effect("EnemyBulletDestroyEffect");
 			var trigger = Add<SphereCollider>("Trigger", root.transform);
+			trigger.gameObject.layer = LayerMask.NameToLayer("Enemy_CollisionTrigger");
 			trigger.radius = 0.3f;
 			trigger.isTrigger = true;
 			bullet.myTrigger = trigger.gameObject.AddComponent<EnemyProjectileTrigger>();

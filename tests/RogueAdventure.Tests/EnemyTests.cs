@@ -432,6 +432,17 @@ namespace RogueAdventure.Tests
 			Assert.Equal(6, seeds.EmittedCount);
 		}
 
+		// Shots pass the triggers that sense the player: one from outside the flower's sphere hits it.
+		[Fact]
+		public void ShotsPassTheFlowersSensingSphere()
+		{
+			GameObject flower = Lair.Alone("Flower", 8, 3);
+			Host.Frames(8);
+			Game.Press("AttackUp");
+			Host.Seconds(1);
+			Assert.True(flower.GetComponent<EnemyHealth>().health < 30);
+		}
+
 		// The player's traps: slime slows the player (to the 4.5 floor) for 5 s and goes, pollen
 		// disorients and goes, thorns hurt on each entry and stay.
 		[Fact]
