@@ -58,6 +58,10 @@ namespace RogueAdventure.Example
 			int projectiles = LayerMask.NameToLayer("PlayerProjectile");
 			Physics.IgnoreLayerCollision(projectiles, projectiles);
 			Physics.IgnoreLayerCollision(projectiles, LayerMask.NameToLayer("Player"));
+			// Drops land on the ground but neither stop the player nor the shots.
+			int pickups = LayerMask.NameToLayer("Pickup");
+			Physics.IgnoreLayerCollision(pickups, LayerMask.NameToLayer("Player"));
+			Physics.IgnoreLayerCollision(pickups, projectiles);
 
 			AudioSourcePrefab = Host.Prefab(() => Add<AudioSource>("AudioSource").gameObject);
 			WorldIndicatorPrefab = Host.Prefab(BuildWorldIndicator);
@@ -343,6 +347,7 @@ namespace RogueAdventure.Example
 		static GameObject Pickup(string name, float radius)
 		{
 			GameObject root = Make(name);
+			root.layer = LayerMask.NameToLayer("Pickup");
 			root.AddComponent<Rigidbody>();
 			root.AddComponent<SphereCollider>().radius = radius;
 			return root;

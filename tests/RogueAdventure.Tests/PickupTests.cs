@@ -63,6 +63,23 @@ namespace RogueAdventure.Tests
 			Assert.Empty(Object.FindObjectsOfType<ItemDrop>());
 		}
 
+		// An unlock drop in the player's way lets the player through, and its locked card is unlocked
+		// on Interact.
+		[Fact]
+		public void AnUnlockDropLetsThePlayerThroughAndUnlocksItsCardOnInteract()
+		{
+			PlayerTests.AtHome();
+			Drop(World.UnlockDropPrefab, new Vector3(0, 0.3f, -2));
+			int locked = CardMaster.Instance.GetLockedCards().Count;
+			Game.Move(0, -1, 15);
+			Assert.True(Game.Master.CurrentPlayer.transform.position.z < -2.5f);
+
+			Host.Seconds(2);
+			Game.Press("Interact");
+			Assert.Equal(locked - 1, CardMaster.Instance.GetLockedCards().Count);
+			Assert.Empty(Object.FindObjectsOfType<UnlockDrop>());
+		}
+
 		// A chest opens the store on Interact when the player is at it, and not from afar.
 		[Fact]
 		public void AChestOpensTheStoreOnlyWhenThePlayerIsAtIt()
