@@ -212,7 +212,8 @@ namespace RogueAdventure.Example
 				new WeightedSpawnData { objectToSpawn = ExperienceOrbDropperPrefab, weight = 6 },
 				new WeightedSpawnData { objectToSpawn = BulletDropPrefab, weight = 2 },
 				new WeightedSpawnData { objectToSpawn = HealthDropPrefab, weight = 1 },
-				new WeightedSpawnData { objectToSpawn = ItemDropPrefab, weight = 1 }
+				new WeightedSpawnData { objectToSpawn = ItemDropPrefab, weight = 1 },
+				new WeightedSpawnData { objectToSpawn = UnlockDropPrefab, weight = 1 }
 			};
 			return root;
 		}

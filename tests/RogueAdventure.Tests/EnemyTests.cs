@@ -105,7 +105,7 @@ namespace RogueAdventure.Tests
 			health.TakeDamage(100, DamageType.Projectile, false);
 			Assert.Equal(1, onDeath);
 			Assert.Equal(new[] { turret.transform.position }, deaths);
-			string[] drops = { "ExperienceOrbDropper(Clone)", "BulletDrop(Clone)", "HealthDrop(Clone)", "ItemDrop(Clone)" };
+			string[] drops = { "ExperienceOrbDropper(Clone)", "BulletDrop(Clone)", "HealthDrop(Clone)", "ItemDrop(Clone)", "UnlockDrop(Clone)" };
 			Assert.Single(Object.FindObjectsOfType<GameObject>(), go => drops.Contains(go.name));
 			Host.Frame();
 			Assert.True(turret == null);
