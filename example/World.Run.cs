@@ -68,7 +68,12 @@ namespace RogueAdventure.Example
 
 			Host.RegisterScene("stats", BuildStats);
 			Host.RegisterScene("deathscene", RunStatsTimer);
-			Host.RegisterScene("home_inside_outro", RunStatsTimer);
+			Host.RegisterScene("home_inside_outro", () =>
+			{
+				var timer = Add<ChangeLevelTimer>("ChangeLevelTimer");
+				timer.sceneName = "outro";
+				timer.loadTime = 3f;
+			});
 
 			Host.RegisterScene("outro", () =>
 			{
@@ -266,7 +271,7 @@ namespace RogueAdventure.Example
 			return unlock.gameObject;
 		}
 
-		// The death scene and the outro at home: a while, then the stats screen.
+		// The death scene: a while, then the stats screen.
 		static void RunStatsTimer()
 		{
 			var timer = Add<ChangeLevelTimer>("ChangeLevelTimer");

@@ -59,7 +59,7 @@ namespace RogueAdventure.Tests
 
 		// Job 5: the store shows the tier's progress; with fewer than three cards left the store is
 		// skipped; a tier that fails its play roll is skipped; after the last tier the game ends in
-		// the outro and then the stats.
+		// the outro at home and then the outro.
 		[Fact]
 		public void TiersAreSkippedByChanceAndTheLastOneEndsTheGameInTheOutro()
 		{
@@ -96,7 +96,7 @@ namespace RogueAdventure.Tests
 			Host.Seconds(2.5f);
 			Assert.Equal("home_inside_outro", Game.Scene);
 			Host.Seconds(3.5f);
-			Assert.Equal("stats", Game.Scene);
+			Assert.Equal("outro", Game.Scene);
 			Assert.Empty(Host.Exceptions);
 		}
 

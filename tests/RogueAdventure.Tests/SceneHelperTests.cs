@@ -49,25 +49,17 @@ namespace RogueAdventure.Tests
 			Assert.Equal("home_inside", Game.Scene);
 		}
 
-		// enterStatsScene: the outro's timer enters "stats" after loadTime.
+		// The outro at home's timer loads "outro" by its name after loadTime; the outro opens the
+		// game's page, and continue starts a new game at home.
 		[Fact]
-		public void TheOutroTimerEntersTheStatsScene()
+		public void TheOutroTimerLeadsToTheOutroWhoseContinueStartsANewGame()
 		{
 			Game.Boot();
 			Game.Master.EnterOutro();
 			Host.Seconds(2.5f);
 			Assert.Equal("home_inside_outro", Game.Scene);
 			Host.Seconds(1);
-			Assert.Equal("stats", Game.Scene);
-		}
-
-		// The outro opens the game's page, and continue starts a new game at home.
-		[Fact]
-		public void TheOutroOpensThePageAndContinueStartsANewGame()
-		{
-			Game.Boot();
-			SceneManager.LoadScene("outro");
-			Host.Frames(2);
+			Assert.Equal("outro", Game.Scene);
 			Outro outro = UnityEngine.Object.FindObjectOfType<Outro>();
 			Game.Master.ChangeCharacter(GameMaster.PlayerCharacters.Billy, true);
 			var output = new StringWriter();

@@ -15,7 +15,7 @@ namespace RogueAdventure.Tests
 			Program.Run(new[] { "click", name });
 		}
 
-		// Job 20: after the outro the stats show the run's kills, vaccine and the session's
+		// Job 20: after a death the stats show the run's kills, vaccine and the session's
 		// attributes; the reveal shows the run's unlock and its item, and only then continue works:
 		// with no locked card left it raises the drop chance by 5 (tier below 5) and starts a new
 		// game at home.
@@ -35,8 +35,10 @@ namespace RogueAdventure.Tests
 			locked[0].Unlock();
 			CardMaster.Instance.GetCard(Card.CardType.Water).ActivateCard();
 
-			Game.Master.EnterOutro();
-			Host.Seconds(3.5f);
+			Game.Master.CurrentPlayer.GetComponent<PlayerHealth>().TakeDamage(Game.Master.CurrentSessionAttributes.CurrentHealth, DamageType.Collision, false);
+			Host.Seconds(2.5f);
+			Click("ReturnHome");
+			Host.Seconds(5.5f);
 			Assert.Equal("stats", Game.Scene);
 			var stats = Object.FindObjectOfType<UI.Stats>();
 			Assert.Equal("1", stats.textKills.text);
