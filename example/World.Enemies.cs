@@ -45,7 +45,7 @@ namespace RogueAdventure.Example
 		static partial void CreateEnemyPrefabs()
 		{
 			// The project's layer matrix: the triggers that sense the player let the player's shots through.
-			Physics.IgnoreLayerCollision(LayerMask.NameToLayer("Enemy_CollisionTrigger"), 0);
+			Physics.IgnoreLayerCollision(LayerMask.NameToLayer("Enemy_CollisionTrigger"), LayerMask.NameToLayer("PlayerProjectile"));
 
 			EnemyBulletPrefab = Host.Prefab(BuildEnemyBullet);
 			ThornsPrefab = Host.Prefab(() => Trap<DamagePlayerTrigger>("Thorns", false).gameObject);
@@ -216,7 +216,8 @@ namespace RogueAdventure.Example
 				new WeightedSpawnData { objectToSpawn = ExperienceOrbDropperPrefab, weight = 6 },
 				new WeightedSpawnData { objectToSpawn = BulletDropPrefab, weight = 2 },
 				new WeightedSpawnData { objectToSpawn = HealthDropPrefab, weight = 1 },
-				new WeightedSpawnData { objectToSpawn = ItemDropPrefab, weight = 1 }
+				new WeightedSpawnData { objectToSpawn = ItemDropPrefab, weight = 1 },
+				new WeightedSpawnData { objectToSpawn = UnlockDropPrefab, weight = 1 }
 			};
 			return root;
 		}
@@ -255,6 +256,7 @@ namespace RogueAdventure.Example
 			bullet.projectileDestroyedAudio = new[] { Clip("enemy_bullet_destroyed") };
 			bullet.DestroyEffect = Effect("EnemyBulletDestroyEffect");
 			var trigger = Add<SphereCollider>("Trigger", root.transform);
+			trigger.gameObject.layer = LayerMask.NameToLayer("Enemy_CollisionTrigger");
 			trigger.radius = 0.3f;
 			trigger.isTrigger = true;
 			bullet.myTrigger = trigger.gameObject.AddComponent<EnemyProjectileTrigger>();

@@ -104,7 +104,7 @@ namespace RogueAdventure.Tests
 			health.TakeDamage(100, DamageType.Projectile, false);
 			Assert.Equal(1, onDeath);
 			Assert.Equal(new[] { turret.transform.position }, deaths);
-			string[] drops = { "ExperienceOrbDropper(Clone)", "BulletDrop(Clone)", "HealthDrop(Clone)", "ItemDrop(Clone)" };
+			string[] drops = { "ExperienceOrbDropper(Clone)", "BulletDrop(Clone)", "HealthDrop(Clone)", "ItemDrop(Clone)", "UnlockDrop(Clone)" };
 			Assert.Single(Object.FindObjectsOfType<GameObject>(), go => drops.Contains(go.name));
 			Host.Frame();
 			Assert.True(turret == null);
@@ -430,6 +430,17 @@ namespace RogueAdventure.Tests
 			Lair.Put(Game.Master.CurrentPlayer, 8, 8);
 			Host.Seconds(1);
 			Assert.Equal(6, seeds.EmittedCount);
+		}
+
+		// Shots pass the triggers that sense the player: one from outside the flower's sphere hits it.
+		[Fact]
+		public void ShotsPassTheFlowersSensingSphere()
+		{
+			GameObject flower = Lair.Alone("Flower", 8, 3);
+			Host.Frames(8);
+			Game.Press("AttackUp");
+			Host.Seconds(1);
+			Assert.True(flower.GetComponent<EnemyHealth>().health < 30);
 		}
 
 		// The player's traps: slime slows the player (to the 4.5 floor) for 5 s and goes, pollen
