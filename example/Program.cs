@@ -11,6 +11,7 @@
  *   tap NAME                the touch button of that name down for one frame, then up
  *   escape                  the Escape key pressed for one frame
  *   wait FRAMES             frames with no input
+ *   look                    what the screen shows: the enemies, traps, doors and drops, and where
  *   quit
  * It prints the game's Debug.Log output and, after each line, a status line.
  */
@@ -21,6 +22,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using Object = UnityEngine.Object;
 
 namespace RogueAdventure.Example
 {
@@ -50,7 +52,7 @@ namespace RogueAdventure.Example
 				}
 				catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
 				{
-					Console.WriteLine("Usage: press ACTION | hold ACTION FRAMES | move X Y FRAMES | click NAME | slide NAME VALUE | drag X Y FRAMES | tap NAME | escape | wait FRAMES | quit");
+					Console.WriteLine("Usage: press ACTION | hold ACTION FRAMES | move X Y FRAMES | click NAME | slide NAME VALUE | drag X Y FRAMES | tap NAME | escape | wait FRAMES | look | quit");
 				}
 				Console.WriteLine(Status());
 			}
@@ -127,9 +129,28 @@ namespace RogueAdventure.Example
 				case "wait":
 					Host.Frames(Number(words[1]));
 					break;
+				case "look":
+					foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy"))
+					{
+						Show(enemy);
+					}
+					foreach (Type type in new[] { typeof(DamagePlayerTrigger), typeof(DisorientPlayerTrigger), typeof(SlowDownTrigger), typeof(Objects.Door), typeof(Objects.InteractiveObject) })
+					{
+						foreach (Component found in Object.FindObjectsOfType(type))
+						{
+							Show(found.gameObject);
+						}
+					}
+					break;
 				default:
 					throw new FormatException();
 			}
+		}
+
+		static void Show(GameObject go)
+		{
+			Vector3 p = go.transform.position;
+			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "  {0} at ({1:0.0}, {2:0.0})", go.name.Replace("(Clone)", ""), p.x, p.z));
 		}
 
 		static int Number(string word)

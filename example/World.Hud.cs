@@ -44,7 +44,7 @@ namespace RogueAdventure.Example
 				hud.textUnlockItemName = Ui<Text>("UnlockName", hud.rtItemUnlockWindow);
 				hud.textUnlockItemDescription = Ui<Text>("UnlockDescription", hud.rtItemUnlockWindow);
 				hud.imageUnlockItemIcon = Ui<Image>("UnlockIcon", hud.rtItemUnlockWindow);
-				hud.buttonUnlockContinue = Ui<Button>("UnlockContinue", hud.rtItemUnlockWindow);
+				hud.buttonUnlockContinue = Ui<Button>("CharacterUnlockContinue", hud.rtItemUnlockWindow);
 
 				hud.rtEffects = Rect("Effects", t);
 				hud.rtExperienceEffectTracker = Rect("VaccineTracker", t);
