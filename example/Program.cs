@@ -11,7 +11,7 @@
  *   tap NAME                the touch button of that name down for one frame, then up
  *   escape                  the Escape key pressed for one frame
  *   wait FRAMES             frames with no input
- *   look                    what the screen shows: the enemies, traps, doors and drops, and where
+ *   look                    what the screen shows: the enemies, traps, wisp, doors and drops, and where
  *   quit
  * It prints the game's Debug.Log output and, after each line, a status line.
  */
@@ -134,7 +134,7 @@ namespace RogueAdventure.Example
 					{
 						Show(enemy);
 					}
-					foreach (Type type in new[] { typeof(DamagePlayerTrigger), typeof(DisorientPlayerTrigger), typeof(SlowDownTrigger), typeof(Objects.Door), typeof(Objects.InteractiveObject) })
+					foreach (Type type in new[] { typeof(DamagePlayerTrigger), typeof(DisorientPlayerTrigger), typeof(SlowDownTrigger), typeof(SelfGuidedProjectile), typeof(Objects.Door), typeof(Objects.InteractiveObject) })
 					{
 						foreach (Component found in Object.FindObjectsOfType(type))
 						{

@@ -403,7 +403,8 @@ namespace RogueAdventure.Example
 				Place(CratePrefab, -3, -6);
 				Place(ThornsPrefab, 5, -11);
 				Place(PollenPrefab, -6, -12);
-				Object.Instantiate(WispPrefab, new Vector3(0, 1, -17), Quaternion.identity);
+				// Beyond the turret as seen from the player's spawn, so the wisp meets it on its way.
+				Make("WispSpawn", null, new Vector3(-16, 1, 2)).AddComponent<SpawnAfterPlayer>().prefab = WispPrefab;
 				ExitDoor(LevelObjective<ObjectiveClearAlive>());
 			});
 
@@ -566,6 +567,27 @@ namespace RogueAdventure.Example
 			{
 				script.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(animator.GetComponent(script), null);
 			}
+		}
+	}
+
+	// Places its prefab when the player spawns, since the wisp looks for the player as it starts.
+	public class SpawnAfterPlayer : MonoBehaviour
+	{
+		public GameObject prefab;
+
+		void OnEnable()
+		{
+			GameEvents.OnPlayerSpawned += Spawn;
+		}
+
+		void OnDisable()
+		{
+			GameEvents.OnPlayerSpawned -= Spawn;
+		}
+
+		void Spawn()
+		{
+			Instantiate(prefab, transform.position, Quaternion.identity);
 		}
 	}
 

@@ -489,6 +489,22 @@ namespace RogueAdventure.Tests
 			Assert.InRange(slimey.GetComponent<EnemyHealth>().health, 20, 25);
 		}
 
+		// The wisp comes when the player spawns and flies toward the player; the turret in its way
+		// loses 5 health and the wisp is gone.
+		[Fact]
+		public void TheWispFliesAtThePlayerAndHurtsTheTurretOnItsWay()
+		{
+			GameObject player = Lair.Enter("level_zoo");
+			GameObject wisp = GameObject.Find("Wisp(Clone)");
+			var turret = GameObject.Find("Turret(Clone)").GetComponent<EnemyHealth>();
+			float distance = Vector3.Distance(wisp.transform.position, player.transform.position);
+			Host.Frames(10);
+			Assert.True(Vector3.Distance(wisp.transform.position, player.transform.position) < distance - 0.5f);
+			Lair.Until(() => wisp == null, 3);
+			Assert.True(wisp == null);
+			Assert.Equal(35, turret.health);
+		}
+
 		// A peanut bomb hurts the player when it lands within 1.5 of them and not farther; its blast
 		// stays behind a moment.
 		[Fact]
