@@ -375,6 +375,16 @@ namespace UnityEngine
 			Host.Invoke(this, methodName, time);
 		}
 
+		public void CancelInvoke(string methodName)
+		{
+			Host.CancelInvoke(this, methodName);
+		}
+
+		public void StopAllCoroutines()
+		{
+			Host.StopCoroutines(this);
+		}
+
 	}
 
 	public class ScriptableObject : Object
