@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using RogueAdventure.Cards;
 using RogueAdventure.Enemies;
 using UnityEngine;
@@ -139,6 +140,60 @@ namespace RogueAdventure.Tests
 			Assert.Equal(-0.71f, sideways[0], 2);
 			Assert.Equal(0f, sideways[1], 2);
 			Assert.Equal(0.71f, sideways[2], 2);
+		}
+
+		// Grudge: a hit on the player hurts every enemy by the session's damage roll, also when one
+		// of them dies of it, and the roll reaches the session's max; a disabled Grudge no longer
+		// hurts them, nor hears of new ones.
+		[Fact]
+		public void GrudgeHurtsEveryEnemyWhenThePlayerIsHit()
+		{
+			PlayerHealth player = PlayerTests.AtHome().GetComponent<PlayerHealth>();
+			SessionAttributes session = Game.Master.CurrentSessionAttributes;
+			Activate(Card.CardType.Grudge);
+			EnemyHealth weak = CombatTests.Enemy(new Vector3(5, 0, 5));
+			weak.health = 1;
+			EnemyHealth first = CombatTests.Enemy(new Vector3(-5, 0, 5));
+			EnemyHealth second = CombatTests.Enemy(new Vector3(0, 0, -5));
+			Host.Frame();
+			player.TakeDamage(1, DamageType.Collision, false);
+			Assert.True(weak.IsDead());
+			Assert.InRange(first.health, 1000 - session.ProjectileDamageMax, 1000 - session.ProjectileDamageMin);
+			Assert.InRange(second.health, 1000 - session.ProjectileDamageMax, 1000 - session.ProjectileDamageMin);
+			Assert.Contains(session.ProjectileDamageMax, Enumerable.Range(0, 50).Select(i => session.GetDamage()));
+
+			PlayerCard_Grudge grudge = player.GetComponent<PlayerCard_Grudge>();
+			grudge.enabled = false;
+			float health = first.health;
+			Host.Seconds(1.5f);
+			player.TakeDamage(1, DamageType.Collision, false);
+			Assert.Equal(health, first.health);
+			Assert.Null(typeof(EnemyHealth).GetField("OnSpawn", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null));
+		}
+
+		// Leather Helmet: a hit on the player sends one vaccine effect after another to the HUD,
+		// each its own, and each adds vaccine.
+		[Fact]
+		public void LeatherHelmetSendsVaccineEffectsWhenThePlayerIsHit()
+		{
+			PlayerHealth player = PlayerTests.AtHome().GetComponent<PlayerHealth>();
+			SessionAttributes session = Game.Master.CurrentSessionAttributes;
+			session.CurrentHealth = 10;
+			Activate(Card.CardType.LeatherHelmet);
+			int most = 0;
+			for (int hit = 0; hit < 3; hit++)
+			{
+				int vaccine = session.VaccineCollected;
+				player.TakeDamage(1, DamageType.Collision, false);
+				Host.Seconds(0.3f);
+				int effects = UI.UIHUDCanvas.Instance.rtEffects.childCount;
+				most = System.Math.Max(most, effects);
+				Host.Seconds(1.2f);
+				Assert.Equal(0, UI.UIHUDCanvas.Instance.rtEffects.childCount);
+				Assert.True(session.VaccineCollected - vaccine >= effects);
+			}
+			Assert.True(most > 1);
+			Assert.Empty(Host.Exceptions);
 		}
 
 		// Machinery has a component but no card in the catalogue: activating one does nothing.

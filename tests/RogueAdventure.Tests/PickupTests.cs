@@ -80,7 +80,8 @@ namespace RogueAdventure.Tests
 			Assert.Empty(Object.FindObjectsOfType<UnlockDrop>());
 		}
 
-		// A chest opens the store on Interact when the player is at it, and not from afar.
+		// A chest opens the store on Interact when the player is at it, and not from afar, nor while
+		// a drop nearer to the player is the active object; a removed drop leaves it to the chest.
 		[Fact]
 		public void AChestOpensTheStoreOnlyWhenThePlayerIsAtIt()
 		{
@@ -94,6 +95,14 @@ namespace RogueAdventure.Tests
 
 			Game.Move(0, -1, 30);
 			Host.Seconds(0.5f);
+			GameObject drop = Drop(World.ItemDropPrefab, Vector3.zero);
+			Host.Frame();
+			Game.Press("Interact");
+			Host.Frames(5);
+			Assert.Equal("home_inside", Game.Scene);
+
+			Object.Destroy(drop);
+			Host.Frame();
 			Game.Press("Interact");
 			Host.Frames(5);
 			Assert.Equal("store", Game.Scene);

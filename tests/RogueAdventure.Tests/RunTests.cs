@@ -32,8 +32,8 @@ namespace RogueAdventure.Tests
 			return new WorldTier { levels = new List<string> { level }, playChance = playChance };
 		}
 
-		// Job 5: standing in the yard's shuttle for two seconds leads to the store, and continue to
-		// the first tier's level with the player at its spawn.
+		// Job 5: standing in the yard's shuttle for two seconds draws the player to its middle and
+		// leads to the store, and continue to the first tier's level with the player at its spawn.
 		[Fact]
 		public void TheYardShuttleLeadsThroughTheStoreToALevelWithThePlayer()
 		{
@@ -42,7 +42,9 @@ namespace RogueAdventure.Tests
 			Host.Frames(5);
 
 			Game.Move(-1, 0, 50);
-			Host.Seconds(4.5f);
+			Host.Seconds(2.5f);
+			Assert.Equal(new Vector3(-10, 0, 0), Game.Master.CurrentPlayer.transform.position);
+			Host.Seconds(2f);
 			Assert.Equal("store", Game.Scene);
 			Assert.Equal("0%", GameObject.Find("ProgressText").GetComponent<UnityEngine.UI.Text>().text);
 

@@ -26,7 +26,7 @@ namespace RogueAdventure.Cards
 
         private void HandleDamage()
         {
-            for (int i = 0; i < m_Damageables.Count; i++)
+            for (int i = m_Damageables.Count - 1; i >= 0; i--)
             {
                 if (m_Damageables[i] == null)continue;
 
@@ -51,6 +51,8 @@ namespace RogueAdventure.Cards
         protected override void OnDisable()
         {
             base.OnDisable();
+            EnemyHealth.OnSpawn -= HandleEnemySpawned;
+            GetComponent<PlayerHealth>().OnTakeDamage -= HandleDamage;
             if(m_Damageables == null || m_Damageables.Count == 0)return;
             for (int i = 0; i < m_Damageables.Count; i++)
             {

@@ -40,16 +40,18 @@ namespace RogueAdventure.Cards
         private IEnumerator GiveVaccine()
         {
             Vector2 viewportPoint = UnityEngine.Camera.main.WorldToViewportPoint(transform.position);
-            GameObject uiEffect = Instantiate(experienceUIEffect);
-            uiEffect.transform.SetParent(Singleton<UIHUDCanvas>.Instance.rtEffects);
-            uiEffect.transform.localScale = Vector3.one;
-
-            RectTransform uiEffectRect = uiEffect.transform as RectTransform;
-            uiEffectRect.anchorMin = viewportPoint;
-            uiEffectRect.anchorMax = viewportPoint;
+            int effects = Random.Range(1, 5);
             
-            for (int i = 0; i < Random.Range(1, 5); i++)
+            for (int i = 0; i < effects; i++)
             {
+                GameObject uiEffect = Instantiate(experienceUIEffect);
+                uiEffect.transform.SetParent(Singleton<UIHUDCanvas>.Instance.rtEffects);
+                uiEffect.transform.localScale = Vector3.one;
+
+                RectTransform uiEffectRect = uiEffect.transform as RectTransform;
+                uiEffectRect.anchorMin = viewportPoint;
+                uiEffectRect.anchorMax = viewportPoint;
+
                 Singleton<UIAnimationHelper>.Instance.AnimateUIElementViewportPoint(uiEffectRect, viewportPoint, UnityEngine.Camera.main.ScreenToViewportPoint(Singleton<UIHUDCanvas>.Instance.rtExperienceEffectTracker.position), 1f,
                     () =>
                     {

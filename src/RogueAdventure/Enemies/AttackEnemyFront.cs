@@ -39,14 +39,13 @@ namespace RogueAdventure.Enemies
         }
 
         /// <summary>
-        /// The offset to the target is not normalised, so the test scales with distance. A target
-        /// 0.3 units straight ahead gives 0.3 and is rejected. A target 10 units away at 80 degrees
-        /// gives about 1.7 and is accepted.
+        /// The direction to the target is normalised, so only the angle counts: a target within
+        /// 60 degrees of forward is accepted at any distance.
         /// </summary>
         protected override bool DoCanAttack(Transform target)
         {
             // Attack if dot just a bit forward
-            if (Vector3.Dot(m_MyTransform.forward, target.position - m_MyTransform.position) > 0.5f)
+            if (Vector3.Dot(m_MyTransform.forward, (target.position - m_MyTransform.position).normalized) > 0.5f)
                 return true;
 
             return false;

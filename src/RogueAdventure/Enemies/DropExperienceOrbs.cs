@@ -16,7 +16,7 @@ namespace RogueAdventure.Enemies
 
         IEnumerator DropOrbs()
         {
-            var randomOrbs = Random.Range(minOrbs, maxOrbs);
+            var randomOrbs = Random.Range(minOrbs, maxOrbs + 1);
             for (int i = 0; i < randomOrbs; ++i)
             {
                 Instantiate(experienceOrb, transform.position, Quaternion.identity);

@@ -21,9 +21,9 @@ namespace RogueAdventure.Enemies
             m_Anim = GetComponent<Animator>();
         }
 
-        private void Start()
+        private void OnEnable()
         {
-            // Subscribed in Start, so damageTrigger must be assigned in the inspector or this
+            // Subscribed in OnEnable, so damageTrigger must be assigned in the inspector or this
             // throws.
             damageTrigger.TriggerEnter += DealDamage;
         }

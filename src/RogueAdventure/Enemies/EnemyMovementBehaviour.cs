@@ -78,6 +78,7 @@ namespace RogueAdventure.Enemies
         public void StopMovement(float time)
         {
             m_MyMovement.Stop();
+            CancelInvoke("Move");
             Invoke("Move", time);
         }
 

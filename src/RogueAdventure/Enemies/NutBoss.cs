@@ -155,7 +155,7 @@ namespace RogueAdventure.Enemies
 
             if (deathStartParticles != null)
             {
-                Destroy(Instantiate(deathStartParticles, transform.position + this.deathStartParticlesOffset, Quaternion.identity), deathParticlesLifetime);
+                Destroy(Instantiate(deathStartParticles, transform.position + this.deathStartParticlesOffset, Quaternion.identity), deathStartParticlesLifetime);
             }
             deathStartAudio.PlayAudio(Singleton<GameMaster>.Instance.audioSourcePrefab, transform);
 

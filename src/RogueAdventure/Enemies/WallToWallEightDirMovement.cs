@@ -26,7 +26,7 @@ namespace RogueAdventure.Enemies {
 			dirs.Add(new Vector3(-1, 0, -1));
 			m_AvailableDirections = dirs;
 
-			m_CollisionRange = 1f;
+			m_CollisionRange = 1.5f;
 			m_CollisionMask = (1 << LayerMask.NameToLayer("World_Walls")) | (1 << LayerMask.NameToLayer("World_Obstacles"));
 
 			m_MyRigibody = myRigidbody;
@@ -58,7 +58,7 @@ namespace RogueAdventure.Enemies {
 
 			if (!IsHittingWall()) {
 				if (m_CanMove) {
-					m_MyRigibody.velocity = m_CurrentDirection * m_MovementSpeed;
+					m_MyRigibody.velocity = m_CurrentDirection.normalized * m_MovementSpeed;
 				}
 			} else {
 				m_CurrentDirection = Vector3.zero;

@@ -161,6 +161,7 @@ namespace RogueAdventure.Objects
             m_LerpStart = character.transform.position;
             m_LerpTrans = character.transform;
             m_LerpStartTime = Time.time;
+            m_Lerping = true;
 
             yield return new WaitForSeconds(enterShuttleDelay);
             m_Lerping = false;

@@ -68,10 +68,17 @@ namespace RogueAdventure.Objects
             }
 
             // Check if active interactive object use the object
-            if (m_Player.GetButtonDown("Interact"))
+            if (IsCurrentlyActiveObject() && m_Player.GetButtonDown("Interact"))
             {
                 Interact();
             }
+        }
+
+        // A removed object, e.g. at a scene change, leaves no stale active object to block the others.
+        protected virtual void OnDisable()
+        {
+            if (IsCurrentlyActiveObject())
+                activeObject = new KeyValuePair<IInteractable, float>();
         }
 
         public void ShowInteractionPanel()
