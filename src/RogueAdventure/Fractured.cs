@@ -59,6 +59,9 @@ namespace RogueAdventure
 
             explodeSource.pitch = UnityEngine.Random.Range(0.5f, 1.1f);
             explodeSource.PlayOneShot(explodeSound);
+
+            if (OnDeath != null)
+                OnDeath(this);
         }
 
         void Res()

@@ -37,6 +37,11 @@ namespace RogueAdventure
 
         void HandleSceneChange()
         {
+            if (m_ChangingMusic && SceneManager.GetActiveScene().name != "store")
+            {
+                StopAllCoroutines();
+            }
+
             switch (SceneManager.GetActiveScene().name)
             {
                 case "init":

@@ -109,6 +109,9 @@ namespace RogueAdventure
                 }
                   
             }
+
+            if (m_CurrentWaveEnemyCount == 0)
+                WaveCompleted();
         }
 
         private void HandleDeath(IDamageable obj)

@@ -7,7 +7,7 @@ namespace RogueAdventure
     {
         public EnemyBossHealth enemyBoss; 
 
-        private void Awake()
+        private void OnEnable()
         {
             enemyBoss.OnDeath += HandleBossDeath; 
         }

@@ -6,7 +6,7 @@ namespace RogueAdventure
     {
         public Enemies.PollenatorHealth enemyBoss;
 
-		private void Awake()
+		private void OnEnable()
         {		
 			enemyBoss.OnDeath += HandleBossDeath;
 		}

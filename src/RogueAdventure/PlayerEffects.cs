@@ -33,6 +33,7 @@ namespace RogueAdventure
 		public Material materialToFlash;
 		public float timeBetweenFlashes;
 		public int timesToFlash;
+		private Texture m_FlashTexture;
 
 		private PlayerCharacter m_playerCharacter;
 
@@ -41,6 +42,11 @@ namespace RogueAdventure
 			base.Awake();
 
 			m_playerCharacter = GetComponent<PlayerCharacter>();
+
+			if (materialToFlash != null)
+			{
+				m_FlashTexture = materialToFlash.mainTexture;
+			}
 		}
 
 		private void Start()
@@ -123,7 +129,7 @@ namespace RogueAdventure
 
 		IEnumerator FlashOnHit()
 		{
-			Texture tex = materialToFlash.mainTexture;
+			Texture tex = m_FlashTexture;
 
 			for (int i = 0; i < timesToFlash; i++)
 			{

@@ -154,7 +154,7 @@ namespace RogueAdventure
 
         public int GetDamage()
         {
-            return UnityEngine.Random.Range(ProjectileDamageMin, ProjectileDamageMax);
+            return UnityEngine.Random.Range(ProjectileDamageMin, ProjectileDamageMax + 1);
         }
 
         public float DamageMultiplier

@@ -108,7 +108,7 @@ namespace RogueAdventure
             {
                 if (m_AvailableResolutions[i].width == Screen.currentResolution.width)
                 {
-                    if (m_AvailableResolutions[i].height == Screen.currentResolution.height)
+                    if (m_AvailableResolutions[i].height == Screen.currentResolution.height && m_AvailableResolutions[i].refreshRate == Screen.currentResolution.refreshRate)
                     {
                         m_SettingSelectedResolutionIndex = i;
                     }

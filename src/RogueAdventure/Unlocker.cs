@@ -331,6 +331,12 @@ namespace RogueAdventure
 
             }
 
+            if (cardToPick == null)
+            {
+                buttonContinue.gameObject.SetActive(true);
+                yield break;
+            }
+
             textUnlockedInfo.text = string.Format("{0}\n\n<size=25>{1}</size>", cardToPick.name, cardToPick.description);
 
             // The first-unlock flag is consumed only while it is still unset, and always before

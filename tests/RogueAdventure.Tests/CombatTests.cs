@@ -120,11 +120,14 @@ namespace RogueAdventure.Tests
 		}
 
 		// Job 12: a hit takes health away and shows it; another within the 1 s invulnerability
-		// window does nothing; one after it counts.
+		// window does nothing; one after it counts. With a shorter window, a hit during the last
+		// one's flash leaves the flash material its texture.
 		[Fact]
 		public void DamageLowersHealthOncePerInvulnerabilityWindow()
 		{
-			PlayerTests.AtHome();
+			GameObject player = PlayerTests.AtHome();
+			Material flash = player.GetComponent<PlayerEffects>().materialToFlash;
+			Texture texture = flash.mainTexture;
 			PlayerTests.TriggerAtPlayer<DamagePlayerTrigger>();
 			Assert.Equal(2, Game.Master.CurrentSessionAttributes.CurrentHealth);
 			Assert.Equal("2", UIHUDCanvas.Instance.currentHealth.text);
@@ -135,6 +138,17 @@ namespace RogueAdventure.Tests
 			PlayerTests.TriggerAtPlayer<DamagePlayerTrigger>();
 			Assert.Equal(1, Game.Master.CurrentSessionAttributes.CurrentHealth);
 			Assert.Equal("1", UIHUDCanvas.Instance.currentHealth.text);
+
+			Game.Master.CurrentSessionAttributes.CurrentHealth = 3;
+			Game.Master.CurrentSessionAttributes.TakeDamageInvulnerabilityTime = 0.1f;
+			Host.Seconds(1);
+			player.GetComponent<PlayerHealth>().TakeDamage(1, DamageType.Projectile, false);
+			Host.Frames(7);
+			Assert.Null(flash.mainTexture);
+			player.GetComponent<PlayerHealth>().TakeDamage(1, DamageType.Projectile, false);
+			Host.Seconds(1);
+			Assert.Equal(1, Game.Master.CurrentSessionAttributes.CurrentHealth);
+			Assert.Same(texture, flash.mainTexture);
 		}
 
 		// Job 12: with Antihistamine the vaccination shield takes the first hit of each spawn;

@@ -176,11 +176,14 @@ namespace RogueAdventure.Tests
 			}
 		}
 
-		// A shot crate explodes once: one explosion and one sound, its collider off, later hits nothing.
+		// A shot crate explodes once: one explosion, one sound and one death event, its collider
+		// off, later hits nothing.
 		[Fact]
 		public void AShotCrateExplodesOnce()
 		{
 			var crate = Lair.Alone("Crate", -3, -10).GetComponent<Fractured>();
+			int deaths = 0;
+			((IDamageable)crate).OnDeath += dead => deaths++;
 			Host.Frames(8);
 			Game.Press("AttackUp");
 			Lair.Until(() => crate.IsDead(), 1);
@@ -189,6 +192,7 @@ namespace RogueAdventure.Tests
 
 			Assert.Equal(1, crate.GetComponent<FracturedObject>().explosions);
 			Assert.Single(crate.GetComponent<AudioSource>().OneShots);
+			Assert.Equal(1, deaths);
 			Assert.False(crate.GetComponent<Collider>().enabled);
 			Assert.True(crate.IsDead());
 		}

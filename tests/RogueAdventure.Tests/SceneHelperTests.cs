@@ -81,7 +81,8 @@ namespace RogueAdventure.Tests
 		}
 
 		// The touch canvas hides in the store and shows in a level; the music fades in a clip in
-		// play, changes to the miniboss's on its level and stops in the outro.
+		// play, changes to the miniboss's on its level and stops in the outro, also when the outro
+		// comes while that clip still fades in.
 		[Fact]
 		public void TheTouchCanvasAndTheMusicFollowTheScene()
 		{
@@ -101,9 +102,10 @@ namespace RogueAdventure.Tests
 			Assert.False(touch.enabled);
 			Game.Master.tiers[0].levels = new List<string> { "cw_flowerboss" };
 			Game.Master.PlayNextLevel();
-			Host.Seconds(4.5f);
+			Host.Seconds(3f);
 			Assert.True(touch.enabled);
 			Assert.Contains(music.clip, clips.minibossMusic);
+			Assert.InRange(music.volume, 0.1f, 0.9f);
 
 			Game.Master.EnterOutro();
 			Host.Frames(3);

@@ -103,5 +103,27 @@ namespace RogueAdventure.Tests
 			Assert.Null(GameObject.Find("JukeBoxCollect"));
 			Assert.Empty(Host.Exceptions);
 		}
+
+		// A video that finishes when no card is left locked unlocks nothing and gives continue back.
+		[Fact]
+		public void AVideoWithNoCardLeftLockedLeavesContinueToThePlayer()
+		{
+			Game.Boot();
+			Game.Master.Player.CompleteLevel();
+			Game.Master.Player.CompleteLevel();
+			Game.Master.EnterStartScene();
+			Host.Frames(5);
+			Click("JukeBoxCollect");
+			Host.Seconds(1.5f);
+			foreach (Card card in CardMaster.Instance.GetLockedCards())
+			{
+				card.Unlock(true);
+			}
+			Game.Master.unlocker.buttonUnlockAd.onClick.Invoke();
+			Host.Seconds(1f);
+			Assert.True(Game.Master.unlocker.buttonContinue.gameObject.activeSelf);
+			Assert.Equal("SKIP", Game.Master.unlocker.textContinueButton.text);
+			Assert.Empty(Host.Exceptions);
+		}
 	}
 }

@@ -27,6 +27,7 @@ namespace RogueAdventure.UI
         /// </summary>
         void HandleReload(bool arg1, float arg2)
         {
+            StopAllCoroutines();
             if (arg1)
             {
                 imageReload.gameObject.SetActive(true);
