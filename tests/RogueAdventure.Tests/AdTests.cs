@@ -21,7 +21,7 @@ namespace RogueAdventure.Tests
 			return Singleton<UIHUDCanvas>.Instance.gameObjectAdRespawn;
 		}
 
-		// Job 25: a finished video records the time, respawns the player with full health and hides
+		// A finished video records the time, respawns the player with full health and hides
 		// the button for the next five minutes.
 		[Fact]
 		public void AFinishedRespawnVideoRecordsTheTimeAndRespawns()

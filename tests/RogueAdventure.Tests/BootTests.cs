@@ -10,7 +10,7 @@ namespace RogueAdventure.Tests
 {
 	public class BootTests
 	{
-		// Job 1: the init scene's GameMaster loads the data, the HUD and home, and spawns the player.
+		// The init scene's GameMaster loads the data, the HUD and home, and spawns the player.
 		[Fact]
 		public void BootEntersHomeWithThePlayerAtItsSpawn()
 		{
@@ -37,7 +37,7 @@ namespace RogueAdventure.Tests
 			Assert.Single(Object.FindObjectsOfType<UIHUDCanvas>());
 		}
 
-		// Job 4: the way out of the house loads the yard, the yard's door loads the house, once each.
+		// The way out of the house loads the yard, the yard's door loads the house, once each.
 		[Fact]
 		public void LeavingAndReturningHomeLoadsEachSceneOnceWithThePlayer()
 		{
@@ -58,7 +58,7 @@ namespace RogueAdventure.Tests
 			Assert.True(Game.Master.CurrentPlayer != null);
 		}
 
-		// Job 22: the unlocks, the characters and the inhaler are read back after a restart; with no
+		// The unlocks, the characters and the inhaler are read back after a restart; with no
 		// file a new PlayerData is made.
 		[Fact]
 		public void PlayerDataSurvivesARestart()

@@ -27,7 +27,7 @@ namespace RogueAdventure.Tests
 			return shown;
 		}
 
-		// Job 19: the nut boss shows in its intro, then jumps and shoots; beaten it unlocks Billy (the
+		// The nut boss shows in its intro, then jumps and shoots; beaten it unlocks Billy (the
 		// HUD's unlock window shows him), counts the level and shows the exit; beaten again it unlocks
 		// Spoopy.
 		[Fact]

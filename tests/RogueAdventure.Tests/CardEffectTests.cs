@@ -8,7 +8,7 @@ using Xunit;
 
 namespace RogueAdventure.Tests
 {
-	// Job 15: a card activated while the player lives, or active when the player spawns.
+	// A card activated while the player lives, or active when the player spawns.
 	public class CardEffectTests
 	{
 		// Activates a card as buying or picking it does, unlocking it first when it is locked.

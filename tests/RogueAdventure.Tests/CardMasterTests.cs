@@ -7,7 +7,7 @@ namespace RogueAdventure.Tests
 {
 	public class CardMasterTests
 	{
-		// Job 14: random picks leave out activated and locked cards and are padded with the empty
+		// Random picks leave out activated and locked cards and are padded with the empty
 		// card; a new game resets them.
 		[Fact]
 		public void RandomPicksSkipActivatedAndLockedCardsAndPadWithTheEmptyCard()
@@ -36,7 +36,7 @@ namespace RogueAdventure.Tests
 			Assert.Empty(cards.GetActiveCards());
 		}
 
-		// Job 14: an unlock is saved by the GameMaster once; a locked card can't be activated.
+		// An unlock is saved by the GameMaster once; a locked card can't be activated.
 		[Fact]
 		public void AnUnlockIsSavedOnceAndALockedCardStaysInactive()
 		{

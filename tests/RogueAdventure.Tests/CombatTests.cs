@@ -27,7 +27,7 @@ namespace RogueAdventure.Tests
 			get { return UIHUDCanvas.Instance.currentRechargeText.text; }
 		}
 
-		// Job 11: AttackUp sends a projectile from the muzzle going +z and takes one charge.
+		// AttackUp sends a projectile from the muzzle going +z and takes one charge.
 		[Fact]
 		public void AttackUpShootsAProjectileForward()
 		{
@@ -40,7 +40,7 @@ namespace RogueAdventure.Tests
 			Assert.Equal("3/4", Recharge);
 		}
 
-		// Job 11: the charges run out into a reload of the recharge time, which ends READY; Reload
+		// The charges run out into a reload of the recharge time, which ends READY; Reload
 		// starts one early; no shot leaves while reloading.
 		[Fact]
 		public void ChargesRunOutIntoAReloadAndReloadStartsOneEarly()
@@ -67,7 +67,7 @@ namespace RogueAdventure.Tests
 			Assert.Equal("4/4", Recharge);
 		}
 
-		// Job 11: the aimed enemy is highlighted; each hit deals the session's min..max times the
+		// The aimed enemy is highlighted; each hit deals the session's min..max times the
 		// multiplier, a crit twice that; a shot ends on the first enemy unless Vaseline lets it
 		// through.
 		[Fact]
@@ -106,7 +106,7 @@ namespace RogueAdventure.Tests
 			Assert.Empty(Host.Exceptions);
 		}
 
-		// Job 11: a shot that hits nothing goes the session's range (Bob: 8) and then ends.
+		// A shot that hits nothing goes the session's range (Bob: 8) and then ends.
 		[Fact]
 		public void AProjectileEndsPastItsRange()
 		{
@@ -119,7 +119,7 @@ namespace RogueAdventure.Tests
 			Assert.Empty(Object.FindObjectsOfType<PlayerProjectile>());
 		}
 
-		// Job 12: a hit takes health away and shows it; another within the 1 s invulnerability
+		// A hit takes health away and shows it; another within the 1 s invulnerability
 		// window does nothing; one after it counts. With a shorter window, a hit during the last
 		// one's flash leaves the flash material its texture.
 		[Fact]
@@ -151,7 +151,7 @@ namespace RogueAdventure.Tests
 			Assert.Same(texture, flash.mainTexture);
 		}
 
-		// Job 12: with Antihistamine the vaccination shield takes the first hit of each spawn;
+		// With Antihistamine the vaccination shield takes the first hit of each spawn;
 		// Sweet Poison blocks collision damage but not a projectile's.
 		[Fact]
 		public void TheShieldAndSweetPoisonBlockHits()

@@ -22,7 +22,7 @@ namespace RogueAdventure.Tests
 			Host.Seconds(2.5f);
 		}
 
-		// Job 8: damage takes health away; at 0 the player stops, plays "dead" and the respawn
+		// Damage takes health away; at 0 the player stops, plays "dead" and the respawn
 		// window opens; Respawn pays the cost, raises it by 50 and restarts the level with a new
 		// player; without the vaccine only Return home is left, which fades to the death scene and
 		// then the stats.
@@ -63,7 +63,7 @@ namespace RogueAdventure.Tests
 			Assert.Empty(Host.Exceptions);
 		}
 
-		// Job 9: in the store the pause action is ignored; in a level it stops time and opens the
+		// In the store the pause action is ignored; in a level it stops time and opens the
 		// menu with the respawn cost and the cards; Respawn is refused without the vaccine and
 		// Resume goes on; with it Respawn restarts the level; End journey starts a new game.
 		[Fact]

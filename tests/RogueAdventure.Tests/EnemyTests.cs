@@ -77,7 +77,7 @@ namespace RogueAdventure.Tests
 
 	public class EnemyTests
 	{
-		// Job 16: a shot takes the turret's health away with an indicator and a flash; a crit shows
+		// A shot takes the turret's health away with an indicator and a flash; a crit shows
 		// CRIT!; at 0 it dies once (OnDeath, OnEnemyDeath), is gone and leaves one drop of its pool.
 		[Fact]
 		public void ShotsKillTheTurretOnceAndItLeavesADrop()
@@ -197,7 +197,7 @@ namespace RogueAdventure.Tests
 			Assert.True(crate.IsDead());
 		}
 
-		// Job 17: in the zoo each mover moves its way - along an axis, one of eight ways, a
+		// In the zoo each mover moves its way - along an axis, one of eight ways, a
 		// diagonal, or freely - and the static turret and flower stay put.
 		[Fact]
 		public void EachMoverMovesItsWayAndTheStaticOnesStay()
@@ -303,7 +303,7 @@ namespace RogueAdventure.Tests
 			Assert.Null(GameObject.Find("Lure(Clone)"));
 		}
 
-		// Job 18: a follower running into the player hits for its damage, plays its attack and stops
+		// A follower running into the player hits for its damage, plays its attack and stops
 		// 1.5 s; a porcupine's hit turns it round and stops it 0.5 s.
 		[Fact]
 		public void ContactDamageHitsThePlayerAndStopsTheEnemy()

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace RogueAdventure.Tests
 {
-	// Job 24: the HUD follows the player.
+	// The HUD follows the player.
 	public class HudTests
 	{
 		// The power row: o for a charge left, x for one used.

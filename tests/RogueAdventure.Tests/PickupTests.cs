@@ -8,7 +8,7 @@ using Xunit;
 
 namespace RogueAdventure.Tests
 {
-	// Job 13: the drops the player picks up.
+	// The drops the player picks up.
 	public class PickupTests
 	{
 		// One of the example's drop prefabs, held where it is put instead of tossed at random. The

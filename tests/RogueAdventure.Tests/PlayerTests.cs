@@ -35,7 +35,7 @@ namespace RogueAdventure.Tests
 			get { return Game.Master.CurrentPlayer.transform.position; }
 		}
 
-		// Job 2: Interact in Billy's seat keeps Bob while Billy is locked; once unlocked it switches.
+		// Interact in Billy's seat keeps Bob while Billy is locked; once unlocked it switches.
 		[Fact]
 		public void InteractInBillysSeatSwitchesOnlyOnceBillyIsUnlocked()
 		{
@@ -64,7 +64,7 @@ namespace RogueAdventure.Tests
 			Assert.Empty(Host.Exceptions);
 		}
 
-		// Job 3: walking into the inhaler shows the weapon and opens the way out; the next visit
+		// Walking into the inhaler shows the weapon and opens the way out; the next visit
 		// finds it taken.
 		[Fact]
 		public void TheInhalerShowsTheWeaponAndIsRememberedOnTheNextVisit()
@@ -92,7 +92,7 @@ namespace RogueAdventure.Tests
 			Assert.True(weapon.gameObject.activeSelf);
 		}
 
-		// Job 10: the move axes move the player (stick right is +x, up is +z).
+		// The move axes move the player (stick right is +x, up is +z).
 		[Fact]
 		public void HoldingTheMoveAxesMovesThePlayer()
 		{
@@ -108,7 +108,7 @@ namespace RogueAdventure.Tests
 			Assert.Equal(before.x, Position.x, 1);
 		}
 
-		// Job 10: a lock holds the player for its time; a SlowDownTrigger halves the speed (down to
+		// A lock holds the player for its time; a SlowDownTrigger halves the speed (down to
 		// the floor of 4.5) for 5 s; Disoriented reverses the axes for its 5 s.
 		[Fact]
 		public void LocksSlowsAndDisorientationChangeTheMoveAndWearOff()

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace RogueAdventure.Tests
 {
-	// Job 28: P2T.Triangulate hands polygons, point sets and polygon sets on to the triangulation
+	// P2T.Triangulate hands polygons, point sets and polygon sets on to the triangulation
 	// library and the triangles can be read back from them.
 	public class Poly2TriTests
 	{

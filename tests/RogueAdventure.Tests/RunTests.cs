@@ -32,7 +32,7 @@ namespace RogueAdventure.Tests
 			return new WorldTier { levels = new List<string> { level }, playChance = playChance };
 		}
 
-		// Job 5: standing in the yard's shuttle for two seconds draws the player to its middle and
+		// Standing in the yard's shuttle for two seconds draws the player to its middle and
 		// leads to the store, and continue to the first tier's level with the player at its spawn.
 		[Fact]
 		public void TheYardShuttleLeadsThroughTheStoreToALevelWithThePlayer()
@@ -59,7 +59,7 @@ namespace RogueAdventure.Tests
 			Assert.Empty(Host.Exceptions);
 		}
 
-		// Job 5: the store shows the tier's progress; with fewer than three cards left the store is
+		// The store shows the tier's progress; with fewer than three cards left the store is
 		// skipped; a tier that fails its play roll is skipped; after the last tier the game ends in
 		// the outro at home and then the outro.
 		[Fact]
@@ -102,7 +102,7 @@ namespace RogueAdventure.Tests
 			Assert.Empty(Host.Exceptions);
 		}
 
-		// Job 7: the waves spawn once the player has spawned, each wave after the last one died;
+		// The waves spawn once the player has spawned, each wave after the last one died;
 		// then the level counts, the drop chance grows by 3, the objective is reported and the
 		// shuttle lands.
 		[Fact]
@@ -137,7 +137,7 @@ namespace RogueAdventure.Tests
 			Assert.Empty(Host.Exceptions);
 		}
 
-		// Job 7: ClearAlive completes when the last enemy alive dies; ClearArea opens the door when
+		// ClearAlive completes when the last enemy alive dies; ClearArea opens the door when
 		// the last enemy dies, and counts no level.
 		[Fact]
 		public void ClearAliveCompletesAndClearAreaOpensTheDoorWhenTheLastEnemyDies()

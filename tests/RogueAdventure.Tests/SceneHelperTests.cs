@@ -19,7 +19,7 @@ namespace RogueAdventure.Tests
 			Host.Frame();
 		}
 
-		// Job 26: the logo's and the intro's timers lead on to "init", which boots the game.
+		// The logo's and the intro's timers lead on to "init", which boots the game.
 		[Fact]
 		public void TheLogoAndIntroTimersLeadToInit()
 		{

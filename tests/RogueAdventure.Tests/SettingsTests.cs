@@ -15,7 +15,7 @@ namespace RogueAdventure.Tests
 			return Object.FindObjectOfType<UISettings>();
 		}
 
-		// Job 23: the screen shows the stored settings; Apply sets resolution, fullscreen, quality
+		// The screen shows the stored settings; Apply sets resolution, fullscreen, quality
 		// and antialiasing and raises the antialiasing event.
 		[Fact]
 		public void SettingsShowTheStoredValuesAndApplyChangesThem()

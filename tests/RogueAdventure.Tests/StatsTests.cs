@@ -15,7 +15,7 @@ namespace RogueAdventure.Tests
 			Program.Run(new[] { "click", name });
 		}
 
-		// Job 20: after a death the stats show the run's kills, vaccine and the session's
+		// After a death the stats show the run's kills, vaccine and the session's
 		// attributes; the reveal shows the run's unlock and its item, and only then continue works:
 		// with no locked card left it raises the drop chance by 5 (tier below 5) and starts a new
 		// game at home.
@@ -62,7 +62,7 @@ namespace RogueAdventure.Tests
 			Assert.Empty(Host.Exceptions);
 		}
 
-		// Job 21: the jukebox is offered only after two completed levels; the unlocker's continue
+		// The jukebox is offered only after two completed levels; the unlocker's continue
 		// before a video reports NotCollected (the jukebox stays offered); a finished video reels
 		// over the locked cards and unlocks one, continue reports Collected and the jukebox is gone
 		// for the day.

@@ -26,7 +26,7 @@ namespace RogueAdventure.Tests
 			return Object.FindObjectOfType<UIStore>().storeCards.Single(card => card.myCard.type == type);
 		}
 
-		// Job 6: with only three cards to offer, the store shows them with tier and price; a card
+		// With only three cards to offer, the store shows them with tier and price; a card
 		// dearer than the collected vaccine is refused; one the vaccine covers is paid for,
 		// activated, and the next level is played.
 		[Fact]
@@ -62,7 +62,7 @@ namespace RogueAdventure.Tests
 			Assert.Empty(Host.Exceptions);
 		}
 
-		// Job 6: a finished rewarded video rolls a new offer and hides the refresh button; continue
+		// A finished rewarded video rolls a new offer and hides the refresh button; continue
 		// plays the next level without buying.
 		[Fact]
 		public void ARewardedVideoRefreshesTheOfferAndContinueBuysNothing()

@@ -21,7 +21,7 @@ namespace RogueAdventure.Tests
 			Host.Frame();
 		}
 
-		// Job 27: the knob dragged 50 right and 100 up with range 100 gives 0.5 and 1 on the move
+		// The knob dragged 50 right and 100 up with range 100 gives 0.5 and 1 on the move
 		// axes and the player walks that way; past the range it stays at 1; let go, it gives 0.
 		[Fact]
 		public void DraggingTheJoystickMovesThePlayer()
