@@ -254,8 +254,7 @@ namespace RogueAdventure.Cards {
 			if (notActivatedCards.Count == 0) {
 				return EmptyCard;
 			}
-			var randomCard = notActivatedCards.PickRandom();
-			return randomCard;
+			return notActivatedCards.PickRandom();
 		}
 
 		public List<Card> GetLockedCards() {
@@ -282,8 +281,7 @@ namespace RogueAdventure.Cards {
 			if (lockedCards.Count == 0) {
 				return EmptyCard;
 			}
-			var randomCard = lockedCards.PickRandom();
-			return randomCard;
+			return lockedCards.PickRandom();
 		}
 
 		public Card UnlockRandomCard() {

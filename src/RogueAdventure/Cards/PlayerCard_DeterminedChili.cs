@@ -35,7 +35,7 @@ namespace RogueAdventure.Cards
             }
         }
 
-        private void HandleEnemyDeath(Vector3 obj)
+        private void HandleEnemyDeath(Vector3 position)
         {
             StartCoroutine(AddDamageForAWhile());
         }
