@@ -21,8 +21,7 @@ namespace RogueAdventure
 				var generator = new System.Random(Time.time.GetHashCode() + Random.Range(1, 10));
 				if (generator.NextDouble() <= GameMaster.Instance.CurrentSessionAttributes.ChestSpawnChance || CardMaster.Instance.IsCardActivated(Card.CardType.Rainbow))
 				{
-					var chest = Instantiate(treasureChest, transform.position, transform.rotation);
-					return chest;
+					return Instantiate(treasureChest, transform.position, transform.rotation);
 				}
 			}
 			
@@ -34,7 +33,7 @@ namespace RogueAdventure
 
 		GameObject GetFromSpawnables()
 		{
-			List<GameObject> enemyidlist = new List<GameObject>();
+			List<GameObject> weightedSpawnables = new List<GameObject>();
 			int totalWeight = 0;
 			for (int i = 0; i < spawnables.Count; i++)
 			{
@@ -44,13 +43,13 @@ namespace RogueAdventure
 			{
 				for (int j = 0; j < spawnables[i].weight; j++)
 				{
-					enemyidlist.Add(spawnables[i].objectToSpawn);
+					weightedSpawnables.Add(spawnables[i].objectToSpawn);
 				}
 			}
 			
-			if (enemyidlist.Count == 0) return null;
-			var randomidx = Random.Range(0, enemyidlist.Count);
-			return enemyidlist[randomidx];
+			if (weightedSpawnables.Count == 0) return null;
+			var randomidx = Random.Range(0, weightedSpawnables.Count);
+			return weightedSpawnables[randomidx];
 		}
 
 		void OnDrawGizmos()

@@ -17,19 +17,19 @@ namespace RogueAdventure
         {
             if (items != null)
             {
-                var unlockedCards = CardMaster.Instance.AllCards.OrderBy(x => x.IsLocked).ToList();
-                bool shouldHalt = !(unlockedCards != null && unlockedCards.Count > 0);
+                var sortedCards = CardMaster.Instance.AllCards.OrderBy(x => x.IsLocked).ToList();
+                bool hasNoCards = !(sortedCards != null && sortedCards.Count > 0);
                 Card card;
                 
                 for (int i = 0; i < items.Length; i++)
                 {
-                    if (shouldHalt)
+                    if (hasNoCards)
                     {
                         items[i].gameObject.SetActive(false);
                     }
                     else
                     {
-                        card = unlockedCards.Count > i ? unlockedCards[i] : null;
+                        card = sortedCards.Count > i ? sortedCards[i] : null;
                         if (card != null)
                         {
                             var img = items[i].GetChild(0).GetComponent<Image>();

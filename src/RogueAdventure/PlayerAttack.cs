@@ -43,7 +43,7 @@ namespace RogueAdventure
 
         private int m_CurrentPowerCapacity;
 
-        private int CurrentPowerCapcity
+        private int CurrentPowerCapacity
         {
             get { return m_CurrentPowerCapacity; }
             set
@@ -65,8 +65,8 @@ namespace RogueAdventure
         private float m_CurrentLockedTime;
 
         private bool m_HasHydrocortisone = false;
-        private bool m_CardLoveInTheAirActivated = false;
-        private bool m_CardTriggerHappyActivated = false;
+        private bool m_CardUnstoppableActivated = false;
+        private bool m_CardJokeBookActivated = false;
         private bool m_CardGuardianActivated = false;
         private bool m_CardReverseActivated = false;
 
@@ -84,11 +84,11 @@ namespace RogueAdventure
 
         private void Start()
         {
-            CurrentPowerCapcity = NORTEZA.Helpers.Singleton<GameMaster>.Instance.CurrentSessionAttributes.PowerCapacity;
+            CurrentPowerCapacity = NORTEZA.Helpers.Singleton<GameMaster>.Instance.CurrentSessionAttributes.PowerCapacity;
 
             m_HasHydrocortisone = CardMaster.Instance.IsCardActivated(Card.CardType.Hydrocortisone);
-            m_CardLoveInTheAirActivated = CardMaster.Instance.IsCardActivated(Card.CardType.Unstoppable);
-            m_CardTriggerHappyActivated = CardMaster.Instance.IsCardActivated(Card.CardType.JokeBook);
+            m_CardUnstoppableActivated = CardMaster.Instance.IsCardActivated(Card.CardType.Unstoppable);
+            m_CardJokeBookActivated = CardMaster.Instance.IsCardActivated(Card.CardType.JokeBook);
             m_CardGuardianActivated = CardMaster.Instance.IsCardActivated(Card.CardType.Guardian);
             m_CardReverseActivated = CardMaster.Instance.IsCardActivated(Card.CardType.Reverse);
         }
@@ -117,7 +117,7 @@ namespace RogueAdventure
 
                 if (m_CurrentTime >= m_RechargeTime)
                 {
-                    CurrentPowerCapcity = NORTEZA.Helpers.Singleton<GameMaster>.Instance.CurrentSessionAttributes.PowerCapacity;
+                    CurrentPowerCapacity = NORTEZA.Helpers.Singleton<GameMaster>.Instance.CurrentSessionAttributes.PowerCapacity;
                     m_IsReloading = false;
                     m_CurrentTime = NORTEZA.Helpers.Singleton<GameMaster>.Instance.CurrentSessionAttributes.AttackSpeed;
 
@@ -144,7 +144,7 @@ namespace RogueAdventure
                 {
                     if (IsAttacking())
                     {
-                        if (m_CardTriggerHappyActivated)
+                        if (m_CardJokeBookActivated)
                         {
                             System.Random r = new System.Random((Time.time.GetHashCode() + UnityEngine.Random.Range(1, 10)));
                             if (r.NextDouble() <= 0.05)
@@ -154,7 +154,7 @@ namespace RogueAdventure
                             }
                         }
 
-                        if (m_CardLoveInTheAirActivated)
+                        if (m_CardUnstoppableActivated)
                             Attack(false);
                         else
                             Attack();
@@ -166,7 +166,7 @@ namespace RogueAdventure
                         }
                         else
                         {
-                            CurrentPowerCapcity--;
+                            CurrentPowerCapacity--;
                         }
 
                         CheckForReload();
@@ -177,14 +177,14 @@ namespace RogueAdventure
 
         IEnumerator TriggerHappy()
         {
-            for (int i = 0; i < CurrentPowerCapcity; i++)
+            for (int i = 0; i < CurrentPowerCapacity; i++)
             {
                 Attack(false);
 
                 yield return new WaitForSeconds(0.03f);
             }
 
-            CurrentPowerCapcity = 0;
+            CurrentPowerCapacity = 0;
             CheckForReload();
         }
 
@@ -227,9 +227,9 @@ namespace RogueAdventure
 
         private void CheckForReload(bool manual = false)
         {
-            if (CurrentPowerCapcity <= 0 || manual)
+            if (CurrentPowerCapacity <= 0 || manual)
             {
-                CurrentPowerCapcity = 0;
+                CurrentPowerCapacity = 0;
                 if (m_CardGuardianActivated)
                     m_Health.SetInvulnerabilityTime(NORTEZA.Helpers.Singleton<GameMaster>.Instance.CurrentSessionAttributes.RechargeTime);
                 m_IsReloading = true;

@@ -207,9 +207,9 @@ namespace RogueAdventure
 
 		private bool IsPlayerInAir()
 		{
-			Vector3 dir = transform.position + Vector3.up * 0.5f;
+			Vector3 origin = transform.position + Vector3.up * 0.5f;
 
-			Ray ray = new Ray(dir, Vector3.down);
+			Ray ray = new Ray(origin, Vector3.down);
 			bool hitGround = Physics.Raycast(ray, 0.5f);
 
 			if (hitGround)

@@ -156,18 +156,18 @@ namespace RogueAdventure
                 {
                     // Seeded from the hash of the current time plus 1 to 9, since the integer
                     // UnityEngine.Random.Range excludes its upper bound.
-                    System.Random random2 = new System.Random((int)Time.time.GetHashCode() + UnityEngine.Random.Range(1, 10));
+                    System.Random random = new System.Random(Time.time.GetHashCode() + UnityEngine.Random.Range(1, 10));
 
                     // Both bounds are scaled and then truncated, and the +1 makes the maximum
                     // reachable. With min 10, max 20 and multiplier 1.5, the bounds become 15 and
                     // 30, so damage is 15 to 30 inclusive.
-                    int _damageMin = (int)(Singleton<GameMaster>.Instance.CurrentSessionAttributes.ProjectileDamageMin * Singleton<GameMaster>.Instance.CurrentSessionAttributes.DamageMultiplier);
-                    int _damageMax = (int)(Singleton<GameMaster>.Instance.CurrentSessionAttributes.ProjectileDamageMax * Singleton<GameMaster>.Instance.CurrentSessionAttributes.DamageMultiplier);
-                    var _damageAmount = UnityEngine.Random.Range(_damageMin, _damageMax + 1);
+                    int damageMin = (int)(Singleton<GameMaster>.Instance.CurrentSessionAttributes.ProjectileDamageMin * Singleton<GameMaster>.Instance.CurrentSessionAttributes.DamageMultiplier);
+                    int damageMax = (int)(Singleton<GameMaster>.Instance.CurrentSessionAttributes.ProjectileDamageMax * Singleton<GameMaster>.Instance.CurrentSessionAttributes.DamageMultiplier);
+                    var damageAmount = UnityEngine.Random.Range(damageMin, damageMax + 1);
 
                     if (m_IsFirstBullet && CardMaster.Instance.IsCardActivated(Card.CardType.MotivationBoost))
                     {
-                        _damageAmount += 25; // Motivation boost card effect
+                        damageAmount += 25; // Motivation boost card effect
                     }
 
                     // Clover forces a crit on the first bullet, and the doubling comes after the
@@ -175,18 +175,18 @@ namespace RogueAdventure
                     if (m_IsFirstBullet && CardMaster.Instance.IsCardActivated(Card.CardType.Clover))
                     {
                         m_WasCritHit = true;
-                        damageable.TakeDamage(_damageAmount * 2, DamageType.Projectile, true);
+                        damageable.TakeDamage(damageAmount * 2, DamageType.Projectile, true);
                     }
 
-                    else if (random2.NextDouble() <= (double)Singleton<GameMaster>.Instance.CurrentSessionAttributes.CritChance)
+                    else if (random.NextDouble() <= Singleton<GameMaster>.Instance.CurrentSessionAttributes.CritChance)
                     {
                         m_WasCritHit = true;
-                        damageable.TakeDamage(_damageAmount * 2, DamageType.Projectile, true);
+                        damageable.TakeDamage(damageAmount * 2, DamageType.Projectile, true);
                     }
 
                     else
                     {
-                        damageable.TakeDamage(_damageAmount, DamageType.Projectile, false);
+                        damageable.TakeDamage(damageAmount, DamageType.Projectile, false);
                     }
                 }
 
@@ -239,10 +239,10 @@ namespace RogueAdventure
 
             if(m_IsPoisoned)
             {
-                System.Random random2 = new System.Random((int)Time.time.GetHashCode() + UnityEngine.Random.Range(1, 10));
+                System.Random random = new System.Random(Time.time.GetHashCode() + UnityEngine.Random.Range(1, 10));
                 // The poison cloud uses the session's CritChance as its spawn probability and is
                 // placed at ground height y = 0.
-                if (random2.NextDouble() <= (double)Singleton<GameMaster>.Instance.CurrentSessionAttributes.CritChance && poisonedObject != null)
+                if (random.NextDouble() <= Singleton<GameMaster>.Instance.CurrentSessionAttributes.CritChance && poisonedObject != null)
                 {
                     Instantiate(poisonedObject, new Vector3(transform.position.x, 0.0f, transform.position.z), Quaternion.identity);
                 }
@@ -250,9 +250,9 @@ namespace RogueAdventure
 
             if (m_IsFirstBullet && CardMaster.Instance.IsCardActivated(Card.CardType.Lure))
             {
-                System.Random random2 = new System.Random((int)Time.time.GetHashCode() + UnityEngine.Random.Range(1, 10));
+                System.Random random = new System.Random(Time.time.GetHashCode() + UnityEngine.Random.Range(1, 10));
                 // About a 50% chance to drop a lure where the first bullet ended.
-                if (random2.NextDouble() <= .5f)
+                if (random.NextDouble() <= .5f)
                 {
                     Instantiate(lureObject, new Vector3(transform.position.x, 0.0f, transform.position.z), Quaternion.identity);
                 }

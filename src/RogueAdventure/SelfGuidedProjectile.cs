@@ -30,9 +30,9 @@ namespace RogueAdventure
 		}
 
 		private void FindTarget() {
-			var _player = GameObject.FindGameObjectsWithTag("Player");
-			if (_player.Length > 0) {
-				m_Target = _player[0].transform;
+			var players = GameObject.FindGameObjectsWithTag("Player");
+			if (players.Length > 0) {
+				m_Target = players[0].transform;
 			}
 
 			if (m_Target == null) {

@@ -14,7 +14,7 @@ namespace RogueAdventure.Managers
         public int vaccineCollected;
         public int vaccineUsed;
 
-        private List<Card> m_UnnlockedCards;
+        private List<Card> m_UnlockedCards;
         private List<GameMaster.PlayerCharacters> m_UnlockedCharacters; 
 
         private bool m_GameRunning; 
@@ -51,7 +51,7 @@ namespace RogueAdventure.Managers
 
         public List<Card> GetUnlockedCards()
         {
-            return m_UnnlockedCards;
+            return m_UnlockedCards;
         }
 
         public List<GameMaster.PlayerCharacters> GetUnlockedCharacters()
@@ -65,7 +65,7 @@ namespace RogueAdventure.Managers
             enemiesKilled = 0;
             vaccineCollected = 0;
             vaccineUsed = 0;
-            m_UnnlockedCards = new List<Card>();
+            m_UnlockedCards = new List<Card>();
             m_UnlockedCharacters = new List<GameMaster.PlayerCharacters>();
             m_GameRunning = true; 
         }
@@ -98,8 +98,8 @@ namespace RogueAdventure.Managers
 
         private void HandleCardUnlock(Card unlockedCard)
         {
-            if(!m_UnnlockedCards.Contains(unlockedCard))
-                m_UnnlockedCards.Add(unlockedCard); 
+            if(!m_UnlockedCards.Contains(unlockedCard))
+                m_UnlockedCards.Add(unlockedCard); 
         }
 
         private void HandleCharacterUnlock(GameMaster.PlayerCharacters unlockedCharacter)

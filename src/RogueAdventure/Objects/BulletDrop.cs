@@ -26,11 +26,11 @@ namespace RogueAdventure.Objects
         public GameObject bulletUIEffect;
 
 		private bool m_IsCollectable;
-		private Rigidbody m_Rigibody;
+		private Rigidbody m_Rigidbody;
 
 		void Awake()
 		{
-			m_Rigibody = GetComponent<Rigidbody> ();
+			m_Rigidbody = GetComponent<Rigidbody> ();
 		}
 		
 		void Start()
@@ -40,7 +40,7 @@ namespace RogueAdventure.Objects
 			// The direction is (l_X, 1, l_Z) relative to the pickup, so each drop flies up with a
 			// random horizontal spread; for example, randomRange 0.5 keeps each horizontal part
 			// between -0.5 and 0.5 before it is scaled by a force between forceMin and forceMax.
-			m_Rigibody.AddForce(((new Vector3(transform.position.x + l_X, transform.position.y + 1, transform.position.z + l_Z)) - transform.position) * UnityEngine.Random.Range(forceMin, forceMax), ForceMode.Impulse);
+			m_Rigidbody.AddForce(((new Vector3(transform.position.x + l_X, transform.position.y + 1, transform.position.z + l_Z)) - transform.position) * UnityEngine.Random.Range(forceMin, forceMax), ForceMode.Impulse);
 
 			Invoke ("SetCollectable", timeBeforeCollectable);
 		}

@@ -113,7 +113,7 @@ namespace RogueAdventure.Objects
             m_ShuttleEntered = true;
             CollectUncollectedOrbs();
             if (ShuttleAnimator != null)
-                StartCoroutine(EnterSHuttleDelay());
+                StartCoroutine(EnterShuttleDelay());
             else
                 LoadLevel();
         }
@@ -145,12 +145,12 @@ namespace RogueAdventure.Objects
             }
 
             if (ShuttleAnimator != null)
-                StartCoroutine(EnterSHuttleDelay());
+                StartCoroutine(EnterShuttleDelay());
             else
                 LoadLevel();
         }
 
-        IEnumerator EnterSHuttleDelay()
+        IEnumerator EnterShuttleDelay()
         {
             // Move the player
             var character = Singleton<GameMaster>.Instance.CurrentPlayer.GetComponent<PlayerCharacter>();

@@ -21,20 +21,20 @@ namespace RogueAdventure.Objects
         public GameObject experienceUIEffect;
 
         private bool m_IsCollectable;
-        private Rigidbody m_Rigibody;
+        private Rigidbody m_Rigidbody;
 
 
 
         void Awake()
         {
-            m_Rigibody = GetComponent<Rigidbody>();
+            m_Rigidbody = GetComponent<Rigidbody>();
         }
 
         void Start()
         {
             var valueX = UnityEngine.Random.Range(-randomRange, randomRange);
             var valueZ = UnityEngine.Random.Range(-randomRange, randomRange);
-            m_Rigibody.AddForce((new Vector3(transform.position.x + valueX, transform.position.y + 1, transform.position.z + valueZ) - transform.position) * UnityEngine.Random.Range(forceMin, forceMax), ForceMode.Impulse);
+            m_Rigidbody.AddForce((new Vector3(transform.position.x + valueX, transform.position.y + 1, transform.position.z + valueZ) - transform.position) * UnityEngine.Random.Range(forceMin, forceMax), ForceMode.Impulse);
 
             Invoke("SetCollectable", timeBeforeCollectable);
         }

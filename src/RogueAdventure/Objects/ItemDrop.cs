@@ -56,7 +56,7 @@ namespace RogueAdventure.Objects
             m_Collected = true;
             HideInteractionPanel();
             m_MyCard.ActivateCard();
-            if (activeObject.Key == (InteractiveObject)this)
+            if (activeObject.Key == this)
                 activeObject = new KeyValuePair<IInteractable, float>();
             Destroy(gameObject);
         }

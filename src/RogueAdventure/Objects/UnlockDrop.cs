@@ -59,7 +59,7 @@ namespace RogueAdventure.Objects
             m_Collected = true;
             uiInteractionPanel.Hide();
             m_MyCard.Unlock(false);
-            if (activeObject.Key == (InteractiveObject)this)
+            if (activeObject.Key == this)
                 activeObject = new KeyValuePair<IInteractable, float>();
             Destroy(gameObject);
         }
