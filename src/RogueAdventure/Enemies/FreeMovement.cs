@@ -12,7 +12,7 @@ namespace RogueAdventure.Enemies
         Vector3 m_CurrentDirection;
         float m_RandomTime;
 
-        public FreeMovement(Transform myTransfrom, Rigidbody myRigidbody, float movementSpeed) : base(myTransfrom, movementSpeed)
+        public FreeMovement(Transform myTransform, Rigidbody myRigidbody, float movementSpeed) : base(myTransform, movementSpeed)
         {
             m_MyRigidbody = myRigidbody;
         }

@@ -15,7 +15,7 @@ namespace RogueAdventure.Enemies
         float m_FollowDistance;
         Transform m_Target;
 
-        public FreeMovementFollow(Transform myTransfrom, Rigidbody myRigidbody, float movementSpeed, float followDistance) : base(myTransfrom, movementSpeed)
+        public FreeMovementFollow(Transform myTransform, Rigidbody myRigidbody, float movementSpeed, float followDistance) : base(myTransform, movementSpeed)
         {
             m_FollowDistance = followDistance;
             m_MyRigidbody = myRigidbody;

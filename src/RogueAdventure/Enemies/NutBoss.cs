@@ -66,16 +66,16 @@ namespace RogueAdventure.Enemies
 
         public NutBoss()
         {
-            List<Vector3> m_Directions = new List<Vector3>();
-            m_Directions.Add(new Vector3(0.0f, 0.0f, 1.0f));
-            m_Directions.Add(new Vector3(0.0f, 0.0f, -1.0f));
-            m_Directions.Add(new Vector3(1.0f, 0.0f, 0.0f));
-            m_Directions.Add(new Vector3(-1.0f, 0.0f, 0.0f));
-            m_Directions.Add(new Vector3(1.0f, 0.0f, 1.0f));
-            m_Directions.Add(new Vector3(1.0f, 0.0f, -1.0f));
-            m_Directions.Add(new Vector3(-1.0f, 0.0f, 1.0f));
-            m_Directions.Add(new Vector3(-1.0f, 0.0f, -1.0f));
-            this.m_Directions = m_Directions;
+            List<Vector3> directions = new List<Vector3>();
+            directions.Add(new Vector3(0.0f, 0.0f, 1.0f));
+            directions.Add(new Vector3(0.0f, 0.0f, -1.0f));
+            directions.Add(new Vector3(1.0f, 0.0f, 0.0f));
+            directions.Add(new Vector3(-1.0f, 0.0f, 0.0f));
+            directions.Add(new Vector3(1.0f, 0.0f, 1.0f));
+            directions.Add(new Vector3(1.0f, 0.0f, -1.0f));
+            directions.Add(new Vector3(-1.0f, 0.0f, 1.0f));
+            directions.Add(new Vector3(-1.0f, 0.0f, -1.0f));
+            m_Directions = directions;
         }
 
         protected override void Awake()

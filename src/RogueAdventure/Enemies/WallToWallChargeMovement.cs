@@ -5,7 +5,7 @@ using Helpers = NORTEZA.Helpers;
 namespace RogueAdventure.Enemies {
     public class WallToWallChargeMovement : EnemyMovement {
 
-        Rigidbody m_MyRigibody;
+        Rigidbody m_MyRigidbody;
         List<Vector3> m_AvailableDirections;
         Vector3 m_CurrentDirection;
         float m_CollisionRange;
@@ -32,12 +32,12 @@ namespace RogueAdventure.Enemies {
             m_CollisionMask = (1 << LayerMask.NameToLayer("World_Walls")) | (1 << LayerMask.NameToLayer("World_Obstacles"));
             m_ChargeSpeed = chargeSpeed;
 
-            m_MyRigibody = myRigidbody;
+            m_MyRigidbody = myRigidbody;
         }
 
         protected override void DoStop() {
             base.DoStop();
-            m_MyRigibody.velocity = Vector3.zero;
+            m_MyRigidbody.velocity = Vector3.zero;
         }
 
         protected override void DoUpdateMovement() {
@@ -64,9 +64,9 @@ namespace RogueAdventure.Enemies {
 
             if (!IsHittingWall()) {
                 if (m_IsCharging) {
-                    m_MyRigibody.velocity = m_CurrentDirection * m_ChargeSpeed;
+                    m_MyRigidbody.velocity = m_CurrentDirection * m_ChargeSpeed;
                 } else {
-                    m_MyRigibody.velocity = m_CurrentDirection * m_MovementSpeed;
+                    m_MyRigidbody.velocity = m_CurrentDirection * m_MovementSpeed;
                 }
             } else {
                 m_IsCharging = false;
@@ -111,7 +111,7 @@ namespace RogueAdventure.Enemies {
 
         private bool IsHittingWall() {
 
-            if (Physics.Raycast(new Ray(m_MyTransform.position + (Vector3.up * 0.2f), m_CurrentDirection), 1.5f, (int)m_CollisionMask)) {
+            if (Physics.Raycast(new Ray(m_MyTransform.position + (Vector3.up * 0.2f), m_CurrentDirection), m_CollisionRange, (int)m_CollisionMask)) {
                 Debug.DrawRay(m_MyTransform.position + (Vector3.up * 0.2f), m_CurrentDirection, Color.red, 3);
                 return true;
             }

@@ -4,7 +4,7 @@ using UnityEngine;
 namespace RogueAdventure.Enemies {
 	public class WallToWallDiagonalMovement : EnemyMovement {
 		
-		Rigidbody m_MyRigibody;
+		Rigidbody m_MyRigidbody;
 		List<Vector3> m_AvailableDirections;
 		Vector3 m_CurrentDirection;
 		float m_CollisionRange;
@@ -25,12 +25,12 @@ namespace RogueAdventure.Enemies {
 			m_CollisionRange = 1f;
 			m_CollisionMask = (1 << LayerMask.NameToLayer("World_Walls")) | (1 << LayerMask.NameToLayer("World_Obstacles"));
 
-			m_MyRigibody = myRigidbody;
+			m_MyRigidbody = myRigidbody;
 		}
 
 		protected override void DoStop() {
 			base.DoStop();
-			m_MyRigibody.velocity = Vector3.zero;
+			m_MyRigidbody.velocity = Vector3.zero;
 		}
 
 		protected override void DoUpdateMovement() {
@@ -53,7 +53,7 @@ namespace RogueAdventure.Enemies {
 
 			
 			if (!IsHittingWall()) {
-				m_MyRigibody.velocity = m_CurrentDirection * m_MovementSpeed;
+				m_MyRigidbody.velocity = m_CurrentDirection * m_MovementSpeed;
 			} else {
 				m_CurrentDirection = Vector3.zero;
 			}
@@ -103,17 +103,17 @@ namespace RogueAdventure.Enemies {
 			for (int i = 0; i < m_AvailableDirections.Count; i++) {
 				RaycastHit checkCollider;
 				var position = m_MyTransform.position + Vector3.up * 0.5f;
-				bool compError = false;
+				bool isBlocked = false;
 				if (Physics.Raycast(new Ray(position + Vector3.Cross(Vector3.up, m_AvailableDirections[i]), m_AvailableDirections[i] * m_CollisionRange), out checkCollider, m_CollisionRange, (int)m_CollisionMask)) {
 					Debug.DrawRay(position + Vector3.Cross(Vector3.up, m_AvailableDirections[i]), m_AvailableDirections[i], Color.blue, m_CollisionRange);
-					compError = true;
+					isBlocked = true;
 				}
 				if (Physics.Raycast(new Ray(position - Vector3.Cross(Vector3.up, m_AvailableDirections[i]), m_AvailableDirections[i] * m_CollisionRange), out checkCollider, m_CollisionRange, (int)m_CollisionMask)) {
 					Debug.DrawRay(position - Vector3.Cross(Vector3.up, m_AvailableDirections[i]), m_AvailableDirections[i], Color.blue, m_CollisionRange);
-					compError = true;
+					isBlocked = true;
 				}
 
-				if (!compError) {
+				if (!isBlocked) {
 					validDirections.Add(m_AvailableDirections[i]);
 				}
 			}

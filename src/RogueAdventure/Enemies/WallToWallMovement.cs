@@ -4,7 +4,7 @@ using UnityEngine;
 namespace RogueAdventure.Enemies {
 	public class WallToWallMovement : EnemyMovement {
 
-		Rigidbody m_MyRigibody;
+		Rigidbody m_MyRigidbody;
 		List<Vector3> m_AvailableDirections;
 		Vector3 m_CurrentDirection;
 		float m_CollisionRange;
@@ -25,12 +25,12 @@ namespace RogueAdventure.Enemies {
 			m_CollisionRange = 1.5f;
 			m_CollisionMask = (1 << LayerMask.NameToLayer("World_Walls")) | (1 << LayerMask.NameToLayer("World_Obstacles"));
 
-			m_MyRigibody = myRigidbody;
+			m_MyRigidbody = myRigidbody;
 		}
 
 		protected override void DoStop() {
 			base.DoStop();
-			m_MyRigibody.velocity = Vector3.zero;
+			m_MyRigidbody.velocity = Vector3.zero;
 		}
 
 		protected override void DoUpdateMovement() {
@@ -53,7 +53,7 @@ namespace RogueAdventure.Enemies {
 
 
 			if (!IsHittingWall()) {
-				m_MyRigibody.velocity = m_CurrentDirection * m_MovementSpeed;
+				m_MyRigidbody.velocity = m_CurrentDirection * m_MovementSpeed;
 			} else {
 				m_CurrentDirection = Vector3.zero;
 			}
@@ -76,7 +76,7 @@ namespace RogueAdventure.Enemies {
 
 		private bool IsHittingWall() {
 
-			if (Physics.Raycast(new Ray(m_MyTransform.position + (Vector3.up * 0.2f), m_CurrentDirection), 1.5f, (int)m_CollisionMask)) {
+			if (Physics.Raycast(new Ray(m_MyTransform.position + (Vector3.up * 0.2f), m_CurrentDirection), m_CollisionRange, (int)m_CollisionMask)) {
 				Debug.DrawRay(m_MyTransform.position + (Vector3.up * 0.2f), m_CurrentDirection, Color.red, 3);
 				return true;
 			} 
