@@ -237,9 +237,9 @@ namespace RogueAdventure
 
         public void DecreaseMovementSpeed(float percentage)
         {
-            float increase = 4.5f;
-            increase *= percentage;
-            MovementSpeed -= increase;
+            float decrease = 4.5f;
+            decrease *= percentage;
+            MovementSpeed -= decrease;
         }
 
         public void AddVaccine(int amount)

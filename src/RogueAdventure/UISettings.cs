@@ -44,8 +44,8 @@ namespace RogueAdventure
         public Slider sliderAntialiasing;
         [SerializeField]
         public Text textAntialiasing;
-        // Antialisaing
-        private int m_SettingAntialisingQualityPreset;
+        // Antialiasing
+        private int m_SettingAntialiasingQualityPreset;
 
         [Header("Screenshake")]
         // UI
@@ -169,18 +169,18 @@ namespace RogueAdventure
         private void InitAntialiasing()
         {
             // Gather settings
-            m_SettingAntialisingQualityPreset = PlayerPrefs.GetInt("QualitySettingAntiAliasing", 2);
+            m_SettingAntialiasingQualityPreset = PlayerPrefs.GetInt("QualitySettingAntiAliasing", 2);
 
             // Init UI
-            textAntialiasing.text = ((Smaa.QualityPreset)m_SettingAntialisingQualityPreset).ToString();
+            textAntialiasing.text = ((Smaa.QualityPreset)m_SettingAntialiasingQualityPreset).ToString();
             sliderAntialiasing.maxValue = 3;
-            sliderAntialiasing.value = m_SettingAntialisingQualityPreset;
+            sliderAntialiasing.value = m_SettingAntialiasingQualityPreset;
             sliderAntialiasing.wholeNumbers = true;
             sliderAntialiasing.onValueChanged.RemoveAllListeners();
             sliderAntialiasing.onValueChanged.AddListener((float newValue) =>
             {
-                m_SettingAntialisingQualityPreset = (int)newValue;
-                textAntialiasing.text = ((Smaa.QualityPreset)m_SettingAntialisingQualityPreset).ToString();
+                m_SettingAntialiasingQualityPreset = (int)newValue;
+                textAntialiasing.text = ((Smaa.QualityPreset)m_SettingAntialiasingQualityPreset).ToString();
             });
         }
         private void InitScreenshake()
@@ -264,10 +264,10 @@ namespace RogueAdventure
                 }
 
                 // Set antialiasing
-                if (PlayerPrefs.GetInt("QualitySettingAntiAliasing", 2) != m_SettingAntialisingQualityPreset)
+                if (PlayerPrefs.GetInt("QualitySettingAntiAliasing", 2) != m_SettingAntialiasingQualityPreset)
                 {
-                    PlayerPrefs.SetInt("QualitySettingAntiAliasing", m_SettingAntialisingQualityPreset);
-                    OnAntialiasingQualityChanged?.Invoke(m_SettingAntialisingQualityPreset);
+                    PlayerPrefs.SetInt("QualitySettingAntiAliasing", m_SettingAntialiasingQualityPreset);
+                    OnAntialiasingQualityChanged?.Invoke(m_SettingAntialiasingQualityPreset);
                 }
                 // Set screenshake
                 if ((PlayerPrefs.GetInt("QualitySettingScreenshake", 1) == 1 ? true : false) != m_SettingScreenshake)

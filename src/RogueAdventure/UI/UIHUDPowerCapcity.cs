@@ -28,13 +28,13 @@ namespace RogueAdventure.UI
 
         private void OnEnable()
         {
-            PlayerAttack.OnPowerCapacityChanged += HandlePowerCapcityChange;
+            PlayerAttack.OnPowerCapacityChanged += HandlePowerCapacityChange;
             PlayerAttack.OnPlayerAttackReload += HandleReload;
         }
 
         private void OnDisable()
         {
-            PlayerAttack.OnPowerCapacityChanged -= HandlePowerCapcityChange;
+            PlayerAttack.OnPowerCapacityChanged -= HandlePowerCapacityChange;
             PlayerAttack.OnPlayerAttackReload -= HandleReload;
         }
 
@@ -44,7 +44,7 @@ namespace RogueAdventure.UI
         }
 
 
-        void HandlePowerCapcityChange(int currentPower, int maxPower)
+        void HandlePowerCapacityChange(int currentPower, int maxPower)
         {
             // The row is rebuilt only when the number of child images differs from the new
             // maximum, for example when the maximum rises from 3 to 4.

@@ -23,15 +23,15 @@ namespace RogueAdventure.UI
         }
 
         /// <summary>
-        /// arg1 is used as the reloading flag, and arg2 is the time handed to the drain animation.
+        /// isReloading is the reloading flag, and time is handed to the drain animation.
         /// </summary>
-        void HandleReload(bool arg1, float arg2)
+        void HandleReload(bool isReloading, float time)
         {
             StopAllCoroutines();
-            if (arg1)
+            if (isReloading)
             {
                 imageReload.gameObject.SetActive(true);
-                StartCoroutine(ReloadAnimation(arg2));
+                StartCoroutine(ReloadAnimation(time));
             }
             else
             {
