@@ -236,7 +236,7 @@ namespace RogueAdventure
 			return (int)(0.2f * Mathf.Sqrt(m_VaccineMachineExperience));
 		}
 
-		public int GetVaccineNededForNextLevel()
+		public int GetVaccineNeededForNextLevel()
 		{
 			int level = GetVaccineMachineLevel();
 			int experience = Mathf.RoundToInt(Mathf.Pow((level + 1) / 0.2f, 2));

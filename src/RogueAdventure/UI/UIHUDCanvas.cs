@@ -189,9 +189,9 @@ namespace RogueAdventure.UI
 
         private void HandleCharacterUnlocking(PlayerCharacters unlockedCharacter)
         {
-            string _elementName;
-            Sprite _icon;
-            string _description;
+            string elementName;
+            Sprite icon;
+            string description;
 
             switch (unlockedCharacter)
             {
@@ -201,24 +201,24 @@ namespace RogueAdventure.UI
                 case PlayerCharacters.EMPTY:
                 case PlayerCharacters.Bob:
                 default:
-                    _elementName = "Empty";
-                    _icon = iconBilly;
-                    _description = string.Empty;
+                    elementName = "Empty";
+                    icon = iconBilly;
+                    description = string.Empty;
                     break;
                 case PlayerCharacters.Spoopy:
-                    _elementName = "Spoopy";
-                    _icon = iconSpoopy;
-                    _description = "One of Bobs best friends!";
+                    elementName = "Spoopy";
+                    icon = iconSpoopy;
+                    description = "One of Bobs best friends!";
                     break;
                 case PlayerCharacters.Billy:
-                    _elementName = "Billy";
-                    _icon = iconBilly;
-                    _description = "One of Bobs best friends!";
+                    elementName = "Billy";
+                    icon = iconBilly;
+                    description = "One of Bobs best friends!";
                     break;
 
             }
 
-            this.ShowUnlockWindow("New character unlocked!", _elementName, _description, _icon);
+            this.ShowUnlockWindow("New character unlocked!", elementName, description, icon);
         }
 
         private void ShowUnlockWindow(string title, string name,string info, Sprite icon)
@@ -271,25 +271,25 @@ namespace RogueAdventure.UI
             this.respawnWindowButtonRespawn.interactable = false;
             this.respawnWindowButtonReturnHome.interactable = false;
 
-            int _respawnCost = Singleton<GameMaster>.Instance.CurrentSessionAttributes.RespawnCost;
-            textRespawnCost.text = _respawnCost.ToString();
-            respawnWindowSliderExperience.maxValue = _respawnCost;
+            int respawnCost = Singleton<GameMaster>.Instance.CurrentSessionAttributes.RespawnCost;
+            textRespawnCost.text = respawnCost.ToString();
+            respawnWindowSliderExperience.maxValue = respawnCost;
 
             Singleton<UIAnimationHelper>.Instance.AnimateUIElementPosition(rtRespawnWindow, respawnHiddenPosition, respawnVisiblePosition, 0.75f, () =>
             {
 
                 // The slider fills only up to the cost: with a cost of 50, 30 collected fills it
                 // to 30, while 80 collected stops it at 50.
-                int _targetValue = Singleton<GameMaster>.Instance.CurrentSessionAttributes.VaccineCollected < _respawnCost ? Singleton<GameMaster>.Instance.CurrentSessionAttributes.VaccineCollected : _respawnCost;
+                int targetValue = Singleton<GameMaster>.Instance.CurrentSessionAttributes.VaccineCollected < respawnCost ? Singleton<GameMaster>.Instance.CurrentSessionAttributes.VaccineCollected : respawnCost;
 
-                Singleton<UIAnimationHelper>.Instance.AnimateUISliderValue(respawnWindowSliderExperience, 0, _targetValue, 0.01f, () =>
+                Singleton<UIAnimationHelper>.Instance.AnimateUISliderValue(respawnWindowSliderExperience, 0, targetValue, 0.01f, () =>
 				{
 
 					this.respawnWindowButtonReturnHome.interactable = true;
 
 					// Only a full slider pops the vaccine icon from 1.5x scale back to normal and
 					// then enables and selects Respawn; otherwise Return Home gets the selection.
-					if (_targetValue == _respawnCost)
+					if (targetValue == respawnCost)
 					{
 						Singleton<UIAnimationHelper>.Instance.AnimateUIElementScale(respawnVaccineIcon.rectTransform, Vector2.one * 1.5f, Vector2.one, 0.3f, () =>
 																							   {
